@@ -82,7 +82,7 @@ public partial class GamePlay : MonoBehaviour
 					this.parkMode = false;
 					this.lastWasUpDownPlatform = false;
 				}
-				else if (UnityEngine.Random.Range(0, this.scoreNeededToSeeXeno) >= 5 && !this.shortBuildingMode)
+				else if (UnityEngine.Random.Range(0, scoreNeededToSeeXeno) >= 5 && !this.shortBuildingMode)
 				{
 					if (this.parksInARowCounter < 2)
 					{
@@ -111,25 +111,25 @@ public partial class GamePlay : MonoBehaviour
 				{
 					this.groundSegmentsLength = 7;
 				}
-				else if (this.currentScore < 12)
+				else if (currentScore < 12)
 				{
 					this.groundSegmentsLength = UnityEngine.Random.Range(7, 9);
 				}
-				else if (this.currentScore < 20)
+				else if (currentScore < 20)
 				{
 					this.groundSegmentsLength = UnityEngine.Random.Range(8, 11);
 				}
-				else if (this.currentScore < 50)
+				else if (currentScore < 50)
 				{
-					this.groundSegmentsLength = UnityEngine.Random.Range(this.scoreNeededToSeeXeno, 13);
+					this.groundSegmentsLength = UnityEngine.Random.Range(scoreNeededToSeeXeno, 13);
 				}
-				else if (this.currentScore < 100)
+				else if (currentScore < 100)
 				{
-					this.groundSegmentsLength = UnityEngine.Random.Range(this.scoreNeededToSeeXeno, 15);
+					this.groundSegmentsLength = UnityEngine.Random.Range(scoreNeededToSeeXeno, 15);
 				}
-				else if (this.currentScore < 150)
+				else if (currentScore < 150)
 				{
-					this.groundSegmentsLength = UnityEngine.Random.Range(this.scoreNeededToSeeXeno, 22);
+					this.groundSegmentsLength = UnityEngine.Random.Range(scoreNeededToSeeXeno, 22);
 				}
 				else
 				{
@@ -193,7 +193,7 @@ public partial class GamePlay : MonoBehaviour
 	}
 	private float GetRandomFallingPlatformYPos()
 	{
-		if (this.currentScore < GlobalSettings.mediumDifficultyScore)
+		if (currentScore < GlobalSettings.mediumDifficultyScore)
 		{
 			float y = (float)UnityEngine.Random.Range(4, 7);
 			return y / 10f;
@@ -204,7 +204,7 @@ public partial class GamePlay : MonoBehaviour
 	{
 		// The upper bound is exclusive, so the result runs from 0 up to (scoreNeededToSeeXeno - 1)
 		// / 10. For example, a value of 8 gives 0.0 to 0.7.
-		float y = (float)UnityEngine.Random.Range(0, this.scoreNeededToSeeXeno);
+		float y = (float)UnityEngine.Random.Range(0, scoreNeededToSeeXeno);
 		return y / 10f;
 	}
 	public bool CheckForCopAttack()
@@ -366,7 +366,7 @@ public partial class GamePlay : MonoBehaviour
 		}
 		GlobalSettings.SetSittingFrogMaterialOn(this.gameOverScoreFrog, this.sittingFrogRgbMaterial);
 		GlobalSettings.SetSittingFrogMaterialOn(this.gameOverShopButtonFrog, this.sittingFrogRgbMaterial);
-		float num = GlobalSettings.GetCurrentFrogOffset(this.frogPixelSize);
+		float num = GlobalSettings.GetCurrentFrogOffset(frogPixelSize);
 		HelpUnity.MoveY(this.gameOverShopButtonFrog, num * -0.5f);
 		float y;
 		Color red;
@@ -405,31 +405,31 @@ public partial class GamePlay : MonoBehaviour
 		GiftRewardScheduler.CheckForGift();
 		int bestScore = GlobalSettings.GetBestScore();
 		// Only write the stored best when this run beat it.
-		if (this.bestScore > bestScore)
+		if (GamePlay.bestScore > bestScore)
 		{
-			GlobalSettings.SetBestScore(this.bestScore);
+			GlobalSettings.SetBestScore(GamePlay.bestScore);
 		}
 		GlobalSettings.numberOfGamesPlayedThisSession++;
 		GlobalSettings.SetTimesUsedParachuteLastGame(this.activatedParachuteCount);
-		GlobalSettings.AddFlies(this.currentScore);
-		this.gameOverScore3DText.GetComponent<TextMesh>().text = string.Empty + this.currentScore;
-		this.gameOverScore3DTextShadow.GetComponent<TextMesh>().text = string.Empty + this.currentScore;
+		GlobalSettings.AddFlies(currentScore);
+		this.gameOverScore3DText.GetComponent<TextMesh>().text = string.Empty + currentScore;
+		this.gameOverScore3DTextShadow.GetComponent<TextMesh>().text = string.Empty + currentScore;
 		if (this.newBestScore)
 		{
-			this.gameOverBestScore3DText.GetComponent<TextMesh>().text = "NEW BEST: " + this.bestScore;
-			this.gameOverBestScore3DTextShadow.GetComponent<TextMesh>().text = "NEW BEST: " + this.bestScore;
+			this.gameOverBestScore3DText.GetComponent<TextMesh>().text = "NEW BEST: " + GamePlay.bestScore;
+			this.gameOverBestScore3DTextShadow.GetComponent<TextMesh>().text = "NEW BEST: " + GamePlay.bestScore;
 		}
 		else
 		{
-			this.gameOverBestScore3DText.GetComponent<TextMesh>().text = "BEST: " + this.bestScore;
-			this.gameOverBestScore3DTextShadow.GetComponent<TextMesh>().text = "BEST: " + this.bestScore;
+			this.gameOverBestScore3DText.GetComponent<TextMesh>().text = "BEST: " + GamePlay.bestScore;
+			this.gameOverBestScore3DTextShadow.GetComponent<TextMesh>().text = "BEST: " + GamePlay.bestScore;
 		}
 		// A best of 0 is never sent to the leaderboard.
-		if (PlayGameServices.isSignedIn() && this.bestScore != 0)
+		if (PlayGameServices.isSignedIn() && GamePlay.bestScore != 0)
 		{
-			PlayGameServices.submitScore(GlobalSettings.leaderboardID, (long)this.bestScore, string.Empty);
+			PlayGameServices.submitScore(GlobalSettings.leaderboardID, (long)GamePlay.bestScore, string.Empty);
 		}
-		AchievementManager.UnlockScoreBasedAchievement(this.bestScore);
+		AchievementManager.UnlockScoreBasedAchievement(GamePlay.bestScore);
 		AchievementManager.CheckAndUnlock1000GamesPlayed();
 		AchievementManager.ReportQueuedAchievements();
 		this.waitingForGameOver = false;
@@ -502,8 +502,8 @@ public partial class GamePlay : MonoBehaviour
 		Helpers.HideItem(this.gameOverShopButtonGroup);
 		// The button group reuses the game-over buttons, moved to the pause layout with the shop
 		// button hidden.
-		this.gameOverButtonsGroup.localPosition = this.pauseButtonPos;
-		HelpUnity.SetXY(this.gameOverButtonsGroup, this.pauseButtonPos, true);
+		this.gameOverButtonsGroup.localPosition = pauseButtonPos;
+		HelpUnity.SetXY(this.gameOverButtonsGroup, pauseButtonPos, true);
 		this.OnPauseOffsetGameOverButtonsAndroid();
 		this.ShowPopup(GamePlay.Popup.Pause);
 		if (GlobalSettings.CanAffordNewFrog())
@@ -1016,7 +1016,7 @@ public partial class GamePlay : MonoBehaviour
 		}
 		// The tutorial shows once, on the jump that brings the score to 1, when upward speed has
 		// dropped to 70% of the jump speed of 7, which is 4.9.
-		if (this.currentScore == 1 && this.moveVelocity.y <= 7.0 * 0.7)
+		if (currentScore == 1 && this.moveVelocity.y <= 7.0 * 0.7)
 		{
 			this.ShowPopup(GamePlay.Popup.Chopper);
 			GlobalSettings.DisableParachuteTutorial();

@@ -21,7 +21,7 @@ public partial class GamePlay : MonoBehaviour
         // spiderBuffer is a ring. This slot is reused after spiderBuffer.Length spiders, moving
         // the oldest one.
         this.spiderBuffer[this.addSpiderCount].transform.position = spiderPos;
-        this.spiderBuffer[this.addSpiderCount].InitSpider(spiderPos, this.currentScore);
+        this.spiderBuffer[this.addSpiderCount].InitSpider(spiderPos, currentScore);
 
         this.addSpiderCount++;
         if (this.addSpiderCount >= this.spiderBuffer.Length)
@@ -30,7 +30,7 @@ public partial class GamePlay : MonoBehaviour
         }
 
         // The fly is shifted along x by spearYOffset, at the spider's height.
-        Vector3 flyPos = new Vector3(spiderPos.x + this.spearYOffset, spiderPos.y, spiderPos.z);
+        Vector3 flyPos = new Vector3(spiderPos.x + spearYOffset, spiderPos.y, spiderPos.z);
         this.AddFly(flyPos);
     }
 
@@ -49,7 +49,7 @@ public partial class GamePlay : MonoBehaviour
         }
                 
         this.squidBuffer[this.addSquidCount].transform.position = squidPos;
-        squidBuffer[this.addSquidCount].Initialize(squidPos, this.currentScore);
+        squidBuffer[this.addSquidCount].Initialize(squidPos, currentScore);
 
         this.addSquidCount++;
         if (this.addSquidCount >= this.squidBuffer.Length)
@@ -57,7 +57,7 @@ public partial class GamePlay : MonoBehaviour
             addSquidCount = 0;
         }
 
-        Vector3 flyPos = new Vector3(squidPos.x + this.spearYOffset, squidPos.y, squidPos.z);
+        Vector3 flyPos = new Vector3(squidPos.x + spearYOffset, squidPos.y, squidPos.z);
         this.AddFly(flyPos);
     }
 
@@ -66,9 +66,9 @@ public partial class GamePlay : MonoBehaviour
         // Letters are spaced by score, not by segments. With lastLetterScore at 10 and
         // GetFliesBetweenLetters returning 5, the next letter is allowed from score 15. A true
         // result records the current score at once, whether or not a letter is then placed.
-        if (this.currentScore - lastLetterScore >= GlobalSettings.GetFliesBetweenLetters())
+        if (currentScore - lastLetterScore >= GlobalSettings.GetFliesBetweenLetters())
         {
-            lastLetterScore = this.currentScore;
+            lastLetterScore = currentScore;
             return true;
         }
 
@@ -143,7 +143,7 @@ public partial class GamePlay : MonoBehaviour
     private void AddSnake(Vector3 snakePos)
     {
         this.snakeBuffer[this.addSnakeCount].transform.position = snakePos;
-        snakeBuffer[this.addSnakeCount].InitSnake(snakePos, this.currentScore);
+        snakeBuffer[this.addSnakeCount].InitSnake(snakePos, currentScore);
 
         this.addSnakeCount++;
         if (this.addSnakeCount >= this.snakeBuffer.Length)
@@ -159,7 +159,7 @@ public partial class GamePlay : MonoBehaviour
     private void AddCrab(Vector3 crabPos)
     {
         this.crabBuffer[this.addCrabCount].transform.position = crabPos;
-        this.crabBuffer[this.addCrabCount].Initialize(crabPos, this.currentScore);
+        this.crabBuffer[this.addCrabCount].Initialize(crabPos, currentScore);
 
         this.addCrabCount++;
         if (this.addCrabCount >= this.crabBuffer.Length)
@@ -174,7 +174,7 @@ public partial class GamePlay : MonoBehaviour
     private void AddBoost(Vector3 boostPos)
     {
         this.boostBuffer[this.addBoostCount].transform.position = boostPos;
-        boostBuffer[this.addBoostCount].InitBoost(boostPos, this.currentScore);
+        boostBuffer[this.addBoostCount].InitBoost(boostPos, currentScore);
 
         this.addBoostCount++;
         if (this.addBoostCount >= this.boostBuffer.Length)
@@ -190,7 +190,7 @@ public partial class GamePlay : MonoBehaviour
     private void AddSpear(Vector3 spearPos)
     {
         this.spearBuffer[this.addSpearCount].transform.position = spearPos;
-        spearBuffer[this.addSpearCount].InitSpear(spearPos, this.currentScore);
+        spearBuffer[this.addSpearCount].InitSpear(spearPos, currentScore);
 
         this.addSpearCount++;
         if (this.addSpearCount >= this.spearBuffer.Length)
@@ -230,7 +230,7 @@ public partial class GamePlay : MonoBehaviour
                 this.lastWasChopper = false;
                 this.lastWasDropPlatform = false;
             }
-            else if (this.lastWasParkBoost && this.currentScore < 50)
+            else if (this.lastWasParkBoost && currentScore < 50)
             {
                 // Right after a park boost, and below score 50, a falling platform follows.
                 platformType = Platform.PlatformType.PLATFORM_FALL;
@@ -241,7 +241,7 @@ public partial class GamePlay : MonoBehaviour
 
                 this.lastWasParkBoost = false;
             }
-            else if (this.lastWasChopper && this.currentScore < 50)
+            else if (this.lastWasChopper && currentScore < 50)
             {
                 // After a chopper a left-right platform follows below score 50, and a falling one
                 // from 50 to 79. From 80 the random share applies.
@@ -251,7 +251,7 @@ public partial class GamePlay : MonoBehaviour
                 this.lastWasChopper = false;
                 this.lastWasDropPlatform = false;
             }
-            else if (this.lastWasChopper && this.currentScore < 80)
+            else if (this.lastWasChopper && currentScore < 80)
             {
                 platformType = Platform.PlatformType.PLATFORM_FALL;
 
@@ -289,7 +289,7 @@ public partial class GamePlay : MonoBehaviour
                 // the same case yields a falling platform. Otherwise an up-down platform is added.
                 if (randNum >= 6 && this.lastWasUpDownPlatform && !lastWasGroundAdded)
                 {
-                    if (this.currentScore > 1 && bestScore > GlobalSettings.chopperIntroductionMinimumBestScore)
+                    if (currentScore > 1 && bestScore > GlobalSettings.chopperIntroductionMinimumBestScore)
                     {
                         // The chopper sits 1 above waterLevel and its fly 5 above, both at the
                         // chopper master's z.
@@ -341,7 +341,7 @@ public partial class GamePlay : MonoBehaviour
         // The two indexes wrap independently.
         this.platformBuffer[this.addPlatformCount] = (Platform)this.GetRafterFromPool();
         this.platformBuffer[this.addPlatformCount].transform.position = platformPos;
-        ((Rafter)this.platformBuffer[this.addPlatformCount]).InitPlatform(platformType, this.currentScore);
+        ((Rafter)this.platformBuffer[this.addPlatformCount]).InitPlatform(platformType, currentScore);
         // Unlike other flies here, this one is given the platform's transform.
         this.AddFly(flyPos, this.platformBuffer[this.addPlatformCount].transform);
 
@@ -353,7 +353,7 @@ public partial class GamePlay : MonoBehaviour
         }
         else if (platformType == Platform.PlatformType.PLATFORM_UP_DOWN)
         {
-            this.AddNextLetter(new Vector3(platformPos.x + this.spearYOffset, platformPos.y + 4f, platformPos.z), LetterDifficulty.LETTER_EASY);
+            this.AddNextLetter(new Vector3(platformPos.x + spearYOffset, platformPos.y + 4f, platformPos.z), LetterDifficulty.LETTER_EASY);
         }
 
         this.addPlatformCount++;
@@ -571,7 +571,7 @@ public partial class GamePlay : MonoBehaviour
     private bool ShouldAddLake()
     {
         int chosenChance = GlobalSettings.addLakeChanceBeginnerMode;
-        if (this.currentScore > GlobalSettings.mediumDifficultyScore)
+        if (currentScore > GlobalSettings.mediumDifficultyScore)
         {
             chosenChance = GlobalSettings.addLakeChanceMediumMode;
         }
@@ -619,7 +619,7 @@ public partial class GamePlay : MonoBehaviour
             // in at height flyingChuteGravityForce. If neither is placed, a fly is added instead.
             if (!this.AddNextLetter(spawnPos, LetterDifficulty.LETTER_HARD))
             {
-                if (!this.AddNextLetter(new Vector3(groundPos.x + 3.75f, groundPos.y + this.flyingChuteGravityForce, groundPos.z - 0.1f), LetterDifficulty.LETTER_MEDIUM))
+                if (!this.AddNextLetter(new Vector3(groundPos.x + 3.75f, groundPos.y + flyingChuteGravityForce, groundPos.z - 0.1f), LetterDifficulty.LETTER_MEDIUM))
                 {
                     this.AddFly(new Vector3(groundPos.x + 1.5f, groundPos.y + 4f, groundPos.z - 0.1f));
                 }
@@ -632,17 +632,17 @@ public partial class GamePlay : MonoBehaviour
             this.platformBuffer[this.addPlatformCount].transform.position = new Vector3(groundPos.x, groundPos.y, this.parkGroundSliceMaster.transform.position.z);
             // With scoreNeededToSeeXeno at 10, rolls 5–9 pass, a 1 in 2 chance. At 5 or less this
             // fire never appears.
-            if (this.addedDoubleBoostBefore && Random.Range(0, this.scoreNeededToSeeXeno) >= 5)
+            if (this.addedDoubleBoostBefore && Random.Range(0, scoreNeededToSeeXeno) >= 5)
             {
-                this.AddFire(new Vector3(groundPos.x + 1f, groundPos.y + this.parkFireYOffset, this.fireMaster.transform.position.z), true);
+                this.AddFire(new Vector3(groundPos.x + 1f, groundPos.y + parkFireYOffset, this.fireMaster.transform.position.z), true);
             }
         }
         else if (this.currentGroundSegment == this.groundSegmentsLength - 1)
         {
             // The trigger is moved only when its chance says so; otherwise it stays where it was.
-            if (this.mysteryFrogTriggerShowChances[this.skinnyNumber].ShouldBeShownNow())
+            if (this.mysteryFrogTriggerShowChances[skinnyNumber].ShouldBeShownNow())
             {
-                this.mysterySkinnyTrigger.position = new Vector3(groundPos.x + this.mysteryTrigger39XOffset, groundPos.y + this.mysteryTrigger39YOffset, this.mysterySkinnyTrigger.position.z);
+                this.mysterySkinnyTrigger.position = new Vector3(groundPos.x + mysteryTrigger39XOffset, groundPos.y + mysteryTrigger39YOffset, this.mysterySkinnyTrigger.position.z);
             }
             this.platformBuffer[this.addPlatformCount] = GetParkGroundRHSFromPool();
             this.platformBuffer[this.addPlatformCount].transform.position = new Vector3(groundPos.x, groundPos.y, this.parkGroundSliceMaster.transform.position.z);
@@ -651,7 +651,7 @@ public partial class GamePlay : MonoBehaviour
             this.addingGroundSection = false;
             // This boost sets lastWasParkBoost, which makes the next moving platform a falling one
             // while the score is below 50.
-            this.AddBoost(new Vector3(groundPos.x - this.squidYOffset, groundPos.y + this.boostYOffset, this.boostMaster.transform.position.z));
+            this.AddBoost(new Vector3(groundPos.x - squidYOffset, groundPos.y + boostYOffset, this.boostMaster.transform.position.z));
             this.parkMode = false;
             this.lastWasParkBoost = true;
             this.addedParkOnceBefore = true;
@@ -675,25 +675,25 @@ public partial class GamePlay : MonoBehaviour
             }
             else if (this.currentGroundSegment == 2)
             {
-                if (this.currentScore > GlobalSettings.mediumDifficultyScore)
+                if (currentScore > GlobalSettings.mediumDifficultyScore)
                 {
                     // Above medium score, segment 2 rolls 0–3 for a snake, 4–7 for a spider and
                     // anything higher for fire. With scoreNeededToSeeXeno at 8 or less, fire never
                     // appears here.
-                    int rng = Random.Range(0, this.scoreNeededToSeeXeno);
+                    int rng = Random.Range(0, scoreNeededToSeeXeno);
                     if (rng <= 3)
                     {
-                        this.AddSnake(new Vector3(groundPos.x, groundPos.y + this.snakeYOffset, this.snakeMaster.transform.position.z));
+                        this.AddSnake(new Vector3(groundPos.x, groundPos.y + snakeYOffset, this.snakeMaster.transform.position.z));
                         this.lastLandWasBlank = false;
                     }
                     else if (rng <= 7)
                     {
-                        this.AddSpider(new Vector3(groundPos.x, groundPos.y + this.spiderYOffset, this.spiderMaster.transform.position.z));
+                        this.AddSpider(new Vector3(groundPos.x, groundPos.y + spiderYOffset, this.spiderMaster.transform.position.z));
                         this.lastLandWasBlank = false;
                     }
                     else
                     {
-                        this.AddFire(new Vector3(groundPos.x, groundPos.y + this.parkFireYOffset, this.fireMaster.transform.position.z), true);
+                        this.AddFire(new Vector3(groundPos.x, groundPos.y + parkFireYOffset, this.fireMaster.transform.position.z), true);
                         this.lastLandWasBlank = false;
                     }
                 }
@@ -708,11 +708,11 @@ public partial class GamePlay : MonoBehaviour
                 // - 1 above hard. 3–6 gives a spider, 7 fire, 8 and up a blank segment. Below
                 // medium that is 4 in 14 spider and 1 in 14 fire.
                 int randNum = 0;
-                if (this.currentScore > GlobalSettings.hardDifficultyScore)
+                if (currentScore > GlobalSettings.hardDifficultyScore)
                 {
-                    randNum = Random.Range(0, this.scoreNeededToSeeXeno);
+                    randNum = Random.Range(0, scoreNeededToSeeXeno);
                 }
-                else if (this.currentScore > GlobalSettings.mediumDifficultyScore)
+                else if (currentScore > GlobalSettings.mediumDifficultyScore)
                 {
                     randNum = Random.Range(0, 12);
                 }
@@ -727,7 +727,7 @@ public partial class GamePlay : MonoBehaviour
                     // one blank, so a snake never follows a non-blank segment.
                     if (this.lastLandWasBlank)
                     {
-                        this.AddSnake(new Vector3(groundPos.x, groundPos.y + this.snakeYOffset, this.snakeMaster.transform.position.z));
+                        this.AddSnake(new Vector3(groundPos.x, groundPos.y + snakeYOffset, this.snakeMaster.transform.position.z));
                         this.lastLandWasBlank = false;
                     }
                     else
@@ -737,12 +737,12 @@ public partial class GamePlay : MonoBehaviour
                 }
                 else if (randNum <= 6)
                 {
-                    this.AddSpider(new Vector3(groundPos.x, groundPos.y + this.spiderYOffset, this.spiderMaster.transform.position.z));
+                    this.AddSpider(new Vector3(groundPos.x, groundPos.y + spiderYOffset, this.spiderMaster.transform.position.z));
                     this.lastLandWasBlank = false;
                 }
                 else if (randNum <= 7)
                 {
-                    this.AddFire(new Vector3(groundPos.x, groundPos.y + this.parkFireYOffset, this.fireMaster.transform.position.z), true);
+                    this.AddFire(new Vector3(groundPos.x, groundPos.y + parkFireYOffset, this.fireMaster.transform.position.z), true);
                     this.lastLandWasBlank = false;
                 }
                 else
@@ -772,7 +772,7 @@ public partial class GamePlay : MonoBehaviour
             this.lastWasCrab = false;
             this.platformBuffer[this.addPlatformCount] = GetLakeGroundLHSFromPool();
             this.platformBuffer[this.addPlatformCount].transform.position = new Vector3(groundPos.x, groundPos.y, this.lakeGroundSliceMaster.transform.position.z);
-            this.AddCroc(new Vector3(groundPos.x + 0.3f, groundPos.y + this.crocYOffset, this.crocMaster.transform.position.z));
+            this.AddCroc(new Vector3(groundPos.x + 0.3f, groundPos.y + crocYOffset, this.crocMaster.transform.position.z));
         }
         else if (this.currentGroundSegment == this.groundSegmentsLength - 1)
         {
@@ -801,11 +801,11 @@ public partial class GamePlay : MonoBehaviour
             else
             {
                 int randNum = 0;
-                if (this.currentScore > GlobalSettings.hardDifficultyScore)
+                if (currentScore > GlobalSettings.hardDifficultyScore)
                 {
-                    randNum = Random.Range(0, this.scoreNeededToSeeXeno);
+                    randNum = Random.Range(0, scoreNeededToSeeXeno);
                 }
-                else if (this.currentScore > GlobalSettings.mediumDifficultyScore)
+                else if (currentScore > GlobalSettings.mediumDifficultyScore)
                 {
                     randNum = Random.Range(0, 12);
                 }
@@ -821,12 +821,12 @@ public partial class GamePlay : MonoBehaviour
                 {
                     if (!this.lastWasCrab)
                     {
-                        this.AddCrab(new Vector3(groundPos.x, groundPos.y + this.crabYOffset, this.crabMaster.transform.position.z));
+                        this.AddCrab(new Vector3(groundPos.x, groundPos.y + crabYOffset, this.crabMaster.transform.position.z));
                         this.lastWasCrab = true;
                     }
                     else
                     {
-                        AddSquid(new Vector3(groundPos.x, groundPos.y + this.squidYOffset, this.squidMaster.transform.position.z));
+                        AddSquid(new Vector3(groundPos.x, groundPos.y + squidYOffset, this.squidMaster.transform.position.z));
                         this.lastWasCrab = false;
                     }
 
@@ -834,7 +834,7 @@ public partial class GamePlay : MonoBehaviour
                 }
                 else if (randNum <= 9)
                 {
-                    AddSquid(new Vector3(groundPos.x, groundPos.y + this.squidYOffset, this.squidMaster.transform.position.z));
+                    AddSquid(new Vector3(groundPos.x, groundPos.y + squidYOffset, this.squidMaster.transform.position.z));
                     this.lastWasCrab = false;
                     this.lastLandWasBlank = false;
                 }
@@ -888,29 +888,29 @@ public partial class GamePlay : MonoBehaviour
             }
             else
             {
-                int rng = Random.Range(0, this.scoreNeededToSeeXeno);
+                int rng = Random.Range(0, scoreNeededToSeeXeno);
                 // A blank segment is always followed by steam, so two middle segments in a row are
                 // never blank. Rolls below 6 add steam. 6 and up add steam only when the section
                 // has 5 segments, and leave it blank otherwise.
                 if (rng < 4 || this.lastLandWasBlank)
                 {
-                    this.AddSteam(new Vector3(groundPos.x, groundPos.y + this.steamYOffsetShortBuilding, this.steamMaster.transform.position.z));
+                    this.AddSteam(new Vector3(groundPos.x, groundPos.y + steamYOffsetShortBuilding, this.steamMaster.transform.position.z));
                     this.lastLandWasBlank = false;
                 }
                 else if (rng == 4 || rng == 5)
                 {
-                    this.AddSteam(new Vector3(groundPos.x, groundPos.y + this.steamYOffsetShortBuilding, this.steamMaster.transform.position.z));
+                    this.AddSteam(new Vector3(groundPos.x, groundPos.y + steamYOffsetShortBuilding, this.steamMaster.transform.position.z));
                     this.lastLandWasBlank = false;
                 }
                 else if (this.groundSegmentsLength == 5)
                 {
                     if (rng >= 8)
                     {
-                        this.AddSteam(new Vector3(groundPos.x, groundPos.y + this.steamYOffsetShortBuilding, this.steamMaster.transform.position.z));
+                        this.AddSteam(new Vector3(groundPos.x, groundPos.y + steamYOffsetShortBuilding, this.steamMaster.transform.position.z));
                     }
                     else
                     {
-                        this.AddSteam(new Vector3(groundPos.x, groundPos.y + this.steamYOffsetShortBuilding, this.steamMaster.transform.position.z));
+                        this.AddSteam(new Vector3(groundPos.x, groundPos.y + steamYOffsetShortBuilding, this.steamMaster.transform.position.z));
                     }
                     this.lastLandWasBlank = false;
                 }
@@ -941,9 +941,9 @@ public partial class GamePlay : MonoBehaviour
             // is not moved.
             if (this.mysteryUfoFrames.hidden)
             {
-                if (this.mysteryFrogTriggerShowChances[this.xenoNumber].ShouldBeShownNow())
+                if (this.mysteryFrogTriggerShowChances[xenoNumber].ShouldBeShownNow())
                 {
-                    this.mysteryUfoGroupTrigger.position = new Vector3(groundPos.x, groundPos.y + this.mysteryTrigger42YOffset, groundPos.z);
+                    this.mysteryUfoGroupTrigger.position = new Vector3(groundPos.x, groundPos.y + mysteryTrigger42YOffset, groundPos.z);
                     this.mysteryUfoFrames.ShowFirst();
                 }
             }
@@ -985,21 +985,21 @@ public partial class GamePlay : MonoBehaviour
             }
             else
             {
-                int rng = Random.Range(0, this.scoreNeededToSeeXeno);
+                int rng = Random.Range(0, scoreNeededToSeeXeno);
                 // Same steam rule as short buildings: a blank segment is always followed by steam.
                 if (rng < 4 || lastLandWasBlank)
                 {
-                    this.AddSteam(new Vector3(groundPos.x, groundPos.y + this.steamYOffset, this.steamMaster.transform.position.z));
+                    this.AddSteam(new Vector3(groundPos.x, groundPos.y + steamYOffset, this.steamMaster.transform.position.z));
                     this.lastLandWasBlank = false;
                 }
                 else if (rng == 4 || rng == 5)
                 {
-                    this.AddSteam(new Vector3(groundPos.x, groundPos.y + this.steamYOffset, this.steamMaster.transform.position.z));
+                    this.AddSteam(new Vector3(groundPos.x, groundPos.y + steamYOffset, this.steamMaster.transform.position.z));
                     this.lastLandWasBlank = false;
                 }
                 else if (this.groundSegmentsLength == 5)
                 {
-                    this.AddSteam(new Vector3(groundPos.x, groundPos.y + this.steamYOffset, this.steamMaster.transform.position.z));
+                    this.AddSteam(new Vector3(groundPos.x, groundPos.y + steamYOffset, this.steamMaster.transform.position.z));
                     this.lastLandWasBlank = false;
                 }
                 else

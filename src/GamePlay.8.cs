@@ -10,7 +10,7 @@ using System;
 
 public partial class GamePlay : MonoBehaviour
 {
-	public enum LakePipeExitState { SUCK_ENTRANCE, SUCK_ALONG, SUCK_UP, SHOOT_OUT_TOP };
+	public enum LakePipeExitState { LakePipeExitStateNone, SUCK_ENTRANCE, SUCK_ALONG, SUCK_UP, SHOOT_OUT_TOP };
 	public enum LetterDifficulty { LETTER_EASY, LETTER_MEDIUM, LETTER_HARD }
 
 #if UNITY_ANDROID

@@ -173,7 +173,7 @@ public class IapManager : MonoBehaviour {
 		}
 	}
 
-	private abstract class ClassTypePersistant {
+	public abstract class ClassTypePersistant {
 		private const bool debugsEnabled = true;
 		private const bool debugSuccess = false;
 		protected bool hasNoLocalValue;
@@ -222,7 +222,7 @@ public class IapManager : MonoBehaviour {
 		}
 	}
 
-	private class PersistantString : ClassTypePersistant {
+	public class PersistantString : ClassTypePersistant {
 		private const string invalidValue = null;
 		private string localValue;
 
@@ -296,7 +296,7 @@ public class IapManager : MonoBehaviour {
 		}
 	}
 
-	private class PersistantInt : ClassTypePersistant {
+	public class PersistantInt : ClassTypePersistant {
 		private const int invalidValue = -1;
 		private int localValue;
 
@@ -335,7 +335,7 @@ public class IapManager : MonoBehaviour {
 		}
 	}
 
-	private class PersistantBool : ClassTypePersistant {
+	public class PersistantBool : ClassTypePersistant {
 		private bool localValue;
 
 		public PersistantBool(string playerPrefsKey, string variableName) { InitializePersistant(playerPrefsKey, variableName, null); }

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Only named by an unused field of GamePlay.
+/// </summary>
+public class DelayTimerAction
+{
+}
