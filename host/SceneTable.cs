@@ -21,6 +21,8 @@ public static class SceneTable
 		public int Length = 2;
 		/// <summary>Blank children made under the object (named "field.child0"...).</summary>
 		public int Children;
+		/// <summary>The object ("Main Camera" or a field's) this one is put under once the scene is filled, keeping its world place.</summary>
+		public string Parent;
 	}
 
 	public static readonly Dictionary<int, string> Roots = new Dictionary<int, string>
@@ -36,12 +38,69 @@ public static class SceneTable
 	{
 		[1] = new Dictionary<string, Entry>
 		{
+			["chopperStartPositionsGroup"] = new Entry { Children = 2 },
+			["snakeStartPositionsGroup"] = new Entry { Children = 2 },
+			["snakeButton"] = new Entry { Position = new Vector3(2, 0, 0) },
 		},
 		[2] = new Dictionary<string, Entry>
 		{
+			["playerFrog"] = new Entry { Script = "PlayerScript", Tag = "Player", Scale = new Vector3(0.8f, 0.8f, 1) },
+			["copCarGameObject"] = new Entry { Script = "CopCar", Position = new Vector3(-5, -1.4f, 0) },
+			["groundBuildingSliceMaster"] = new Entry { Script = "BuildingGround", Tag = "Land", Position = new Vector3(0, -2, 0), Scale = new Vector3(3, 5.2f, 1) },
+			["groundBuildingSliceMasterLHS"] = new Entry { Script = "BuildingGround", Tag = "Land", Position = new Vector3(0, -2, 0), Scale = new Vector3(3, 5.2f, 1) },
+			["groundBuildingSliceMasterRHS"] = new Entry { Script = "BuildingGround", Tag = "Land", Position = new Vector3(0, -2, 0), Scale = new Vector3(3, 5.2f, 1) },
+			["shortBuildingSliceMaster"] = new Entry { Script = "ShortBuildingGround", Tag = "Land", Position = new Vector3(0, -2, 0), Scale = new Vector3(3, 2.6f, 1) },
+			["shortBuildingSliceMasterLHS"] = new Entry { Script = "ShortBuildingGround", Tag = "Land", Position = new Vector3(0, -2, 0), Scale = new Vector3(3, 2.6f, 1) },
+			["shortBuildingSliceMasterRHS"] = new Entry { Script = "ShortBuildingGround", Tag = "Land", Position = new Vector3(0, -2, 0), Scale = new Vector3(3, 2.6f, 1) },
+			["parkGroundSliceMaster"] = new Entry { Script = "ParkGround", Tag = "Land", Children = 2 },
+			["parkGroundSliceMasterLHS"] = new Entry { Script = "ParkGround", Tag = "Land" },
+			["parkGroundSliceMasterRHS"] = new Entry { Script = "ParkGround", Tag = "Land" },
+			["lakeGroundSliceMaster"] = new Entry { Script = "LakeGround", Tag = "Land" },
+			["lakeGroundSliceMasterLHS"] = new Entry { Script = "LakeGround", Tag = "Land" },
+			["lakeGroundSliceMasterRHS"] = new Entry { Script = "LakeGround", Tag = "Land" },
+			// The street slice (width 3) with its fence as child 0, top at -1.8 under the frog held at waterLevel -1.4.
+			["groundCityFenceMaster"] = new Entry { Position = new Vector3(0, -2.3f, 0), Scale = new Vector3(3, 1, 1), Children = 1 },
+			["groundCityFenceMaster.child0"] = new Entry { Tag = "Fence", Position = Vector3.zero, Scale = new Vector3(1, 1, 1) },
+			["startPlatformCity"] = new Entry { Position = new Vector3(3, 1.45f, 0), Scale = new Vector3(1.2f, 0.4f, 1) },
+			["rafterMaster"] = new Entry { Tag = "Rafter", Scale = new Vector3(1.5f, 0.25f, 1) },
+			["flyMaster"] = new Entry { Tag = "Fly" },
+			// The surface that Ground.SnapPlayerToLandSurface reads: the top of its slice's box.
+			["collisionPoint"] = new Entry { Position = new Vector3(0, 0.5f, 0) },
+			// The popup, pause and game-over groups ride on the camera; hiding a group hides what is under it.
+			["popupGroup"] = new Entry { Parent = "Main Camera" },
+			["popupButtonOk"] = new Entry { Parent = "popupGroup" },
+			["popupButtonX"] = new Entry { Parent = "popupGroup" },
+			["popupTextLarge"] = new Entry { Parent = "popupGroup" },
+			["gameOverButtonsGroup"] = new Entry { Parent = "Main Camera", Position = new Vector3(1, -0.345f, 0), Scale = new Vector3(1, 1, 1) },
+			["gameOverOkButton"] = new Entry { Parent = "gameOverButtonsGroup" },
+			["gameOverMenuButton"] = new Entry { Parent = "gameOverButtonsGroup" },
+			["gameOverLeaderboardButtonAndroid"] = new Entry { Parent = "gameOverButtonsGroup" },
+			["gameOverShopButtonGroup"] = new Entry { Parent = "gameOverButtonsGroup" },
+			["gameOverShopButton"] = new Entry { Parent = "gameOverShopButtonGroup" },
+			["gameOverParent"] = new Entry { Parent = "Main Camera", Position = Vector3.zero, Scale = new Vector3(1, 1, 1) },
+			["gameOverScore3DText"] = new Entry { Parent = "gameOverParent" },
+			["gameOverScore3DTextShadow"] = new Entry { Parent = "gameOverParent" },
+			["gameOverBestScore3DText"] = new Entry { Parent = "gameOverParent" },
+			["gameOverBestScore3DTextShadow"] = new Entry { Parent = "gameOverParent" },
+			["freeGiftButtonFrame1"] = new Entry { Parent = "gameOverParent" },
+			["freeGiftButtonFrame2"] = new Entry { Parent = "gameOverParent" },
+			["litTextures"] = new Entry { Length = 4 },
+			["dimTextures"] = new Entry { Length = 4 },
 		},
 		[3] = new Dictionary<string, Entry>
 		{
+			["frogShopParent"] = new Entry { Script = "FrogButtonManager", Position = new Vector3(0, 0, 0), Scale = new Vector3(1, 1, 1) },
+			["frogList"] = new Entry { Position = new Vector3(-6.3f, 2.9f, 0), Scale = new Vector3(1, 1, 1) },
+			["frogButtonMaster"] = new Entry { Scale = new Vector3(1.2f, 1.2f, 1), Children = 2 },
+			["addShopParent"] = new Entry { Script = "PackManager" },
+			["packButtons[0]"] = new Entry { Position = new Vector3(0, -24.4f, 0), Scale = new Vector3(4, 1.2f, 1) },
+			["packButtons[1]"] = new Entry { Position = new Vector3(-3.5f, -26.2f, 0), Scale = new Vector3(4, 1.6f, 1), Children = 2 },
+			["packButtons[2]"] = new Entry { Position = new Vector3(3.5f, -26.2f, 0), Scale = new Vector3(4, 1.6f, 1), Children = 2 },
+			["packButtons[3]"] = new Entry { Position = new Vector3(-3.5f, -28.2f, 0), Scale = new Vector3(4, 1.6f, 1), Children = 2 },
+			["packButtons[4]"] = new Entry { Position = new Vector3(3.5f, -28.2f, 0), Scale = new Vector3(4, 1.6f, 1), Children = 2 },
+			["packButtons[5]"] = new Entry { Position = new Vector3(0, -30.2f, 0), Scale = new Vector3(4, 1.6f, 1), Children = 2 },
+			["buttonPackShopBack"] = new Entry { Position = new Vector3(-6.4f, -23.3f, 0), Scale = new Vector3(1, 1, 1) },
+			["numberOfAdd3DText"] = new Entry { Position = new Vector3(5.5f, -23.3f, 0) },
 		},
 		[4] = new Dictionary<string, Entry>
 		{

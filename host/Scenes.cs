@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.StandIn;
 
 /// <summary>Builds scene n as Unity would load it: the root script on "Main Camera", its inspector fields filled.</summary>
 public class Scenes
@@ -28,8 +30,13 @@ public class Scenes
 		Type type = game.GetType(name);
 		if (type == null) { Console.WriteLine("scene " + n + ": script " + name + " is not in the build yet"); return; }
 		Console.WriteLine("scene " + n + ": " + name);
-		new Scenes(n).Fill((MonoBehaviour)cam.AddComponent(type), null);
+		var scene = new Scenes(n);
+		scene.Fill((MonoBehaviour)cam.AddComponent(type), null);
+		foreach (var e in scene.table)
+			if (e.Value.Parent != null) Named(e.Key).transform.parent = Named(e.Value.Parent).transform;
 	}
+
+	static GameObject Named(string name) { return Runtime.Objects.First(o => o.name == name); }
 
 	SceneTable.Entry Find(Type script, string field)
 	{
@@ -103,7 +110,8 @@ public class Scenes
 
 	/// <summary>
 	/// A blank object with the plain components, at its own point of a 0.4 grid over the view, scale 0.3, so that no two
-	/// touch; children (the fields of a script on a blank object) follow their parent on the grid.
+	/// touch; children (the fields of a script on a blank object) follow their parent on the grid. A child made for
+	/// Children takes the entry named "field.childN", if the table has one.
 	/// </summary>
 	GameObject Blank(string name, SceneTable.Entry e, Transform parent)
 	{
@@ -121,7 +129,12 @@ public class Scenes
 		go.transform.parent = parent;
 		if (e != null && e.Position != null) go.transform.localPosition = e.Position.Value;
 		if (e != null && e.Scale != null) go.transform.localScale = e.Scale.Value;
-		for (int i = 0; e != null && i < e.Children; i++) Blank(name + ".child" + i, null, go.transform);
+		for (int i = 0; e != null && i < e.Children; i++)
+		{
+			SceneTable.Entry child;
+			table.TryGetValue(name + ".child" + i, out child);
+			Blank(name + ".child" + i, child, go.transform);
+		}
 		return go;
 	}
 }

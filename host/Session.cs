@@ -21,10 +21,10 @@ public class Session
 	{
 		Console.SetOut(new Tee(log, stdout));
 		Runtime.Reset();
-		NewProcess(typeof(GamePlay).Assembly);
-		NewProcess(typeof(GoogleIAB).Assembly);
 		Directory.CreateDirectory(saveDir);
 		Runtime.PersistentDataPath = Path.GetFullPath(saveDir);
+		NewProcess(typeof(GamePlay).Assembly);
+		NewProcess(typeof(GoogleIAB).Assembly);
 		Runtime.BuildScene = Scenes.Build;
 		Runtime.LoadLevel(scene);
 		Runtime.Frame();
