@@ -41,6 +41,9 @@ public static class SceneTable
 			["chopperStartPositionsGroup"] = new Entry { Children = 2 },
 			["snakeStartPositionsGroup"] = new Entry { Children = 2 },
 			["snakeButton"] = new Entry { Position = new Vector3(2, 0, 0) },
+			["girderBarTransform"] = new Entry { Position = new Vector3(-1.6f, -0.13f, 0) },
+			["popupText"] = new Entry { Parent = "popupGroup" },
+			["popupSmallText"] = new Entry { Parent = "popupGroup" },
 		},
 		[2] = new Dictionary<string, Entry>
 		{
@@ -72,18 +75,19 @@ public static class SceneTable
 			["popupButtonX"] = new Entry { Parent = "popupGroup" },
 			["popupTextLarge"] = new Entry { Parent = "popupGroup" },
 			["gameOverButtonsGroup"] = new Entry { Parent = "Main Camera", Position = new Vector3(1, -0.345f, 0), Scale = new Vector3(1, 1, 1) },
-			["gameOverOkButton"] = new Entry { Parent = "gameOverButtonsGroup" },
-			["gameOverMenuButton"] = new Entry { Parent = "gameOverButtonsGroup" },
-			["gameOverLeaderboardButtonAndroid"] = new Entry { Parent = "gameOverButtonsGroup" },
-			["gameOverShopButtonGroup"] = new Entry { Parent = "gameOverButtonsGroup" },
-			["gameOverShopButton"] = new Entry { Parent = "gameOverShopButtonGroup" },
+			// The row menu, OK, shop, leaderboard (GamePlay sets the menu and OK x at Start).
+			["gameOverMenuButton"] = new Entry { Parent = "gameOverButtonsGroup", Position = new Vector3(-2.1f, -2, 0), Scale = new Vector3(1, 0.5f, 1) },
+			["gameOverOkButton"] = new Entry { Parent = "gameOverButtonsGroup", Position = new Vector3(-0.7f, -2, 0), Scale = new Vector3(1, 0.5f, 1) },
+			["gameOverShopButton"] = new Entry { Parent = "gameOverButtonsGroup", Position = new Vector3(0.7f, -2, 0), Scale = new Vector3(1, 0.5f, 1) },
+			["gameOverLeaderboardButtonAndroid"] = new Entry { Parent = "gameOverButtonsGroup", Position = new Vector3(2.1f, -2, 0), Scale = new Vector3(1, 0.5f, 1) },
 			["gameOverParent"] = new Entry { Parent = "Main Camera", Position = Vector3.zero, Scale = new Vector3(1, 1, 1) },
 			["gameOverScore3DText"] = new Entry { Parent = "gameOverParent" },
 			["gameOverScore3DTextShadow"] = new Entry { Parent = "gameOverParent" },
 			["gameOverBestScore3DText"] = new Entry { Parent = "gameOverParent" },
 			["gameOverBestScore3DTextShadow"] = new Entry { Parent = "gameOverParent" },
-			["freeGiftButtonFrame1"] = new Entry { Parent = "gameOverParent" },
-			["freeGiftButtonFrame2"] = new Entry { Parent = "gameOverParent" },
+			// The gift button's two frames, one shown at a time, at one place.
+			["freeGiftButtonFrame1"] = new Entry { Parent = "gameOverParent", Position = new Vector3(3, -1, 0), Scale = new Vector3(1, 0.5f, 1) },
+			["freeGiftButtonFrame2"] = new Entry { Parent = "gameOverParent", Position = new Vector3(3, -1, 0), Scale = new Vector3(1, 0.5f, 1) },
 			["litTextures"] = new Entry { Length = 4 },
 			["dimTextures"] = new Entry { Length = 4 },
 		},
@@ -107,6 +111,14 @@ public static class SceneTable
 		},
 		[5] = new Dictionary<string, Entry>
 		{
+			// A switch hides with its group; the groups are put one under another, as Start aligns them.
+			["buttonMusic"] = new Entry { Parent = "buttonMusicGroup" },
+			["buttonSound"] = new Entry { Parent = "buttonSoundGroup" },
+			["buttonRecord"] = new Entry { Parent = "buttonRecordGroup" },
+			["buttonAlerts"] = new Entry { Parent = "buttonAlertsGroup" },
+			["buttonMusicGroup"] = new Entry { Position = new Vector3(0, 1, 0) },
+			["buttonSoundGroup"] = new Entry { Position = new Vector3(0, 0, 0) },
+			["buttonRecordGroup"] = new Entry { Position = new Vector3(0, -1, 0) },
 		},
 	};
 }
