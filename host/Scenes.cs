@@ -53,6 +53,7 @@ public class Scenes
 		{
 			if (f.IsInitOnly || !Fillable(f.FieldType)) continue;
 			SceneTable.Entry e = Find(type, f.Name);
+			if (e != null && e.Empty) continue;
 			object value = f.GetValue(script);
 			if (f.FieldType.IsArray)
 				f.SetValue(script, FillArray((Array)value, f.FieldType, f.Name, e, type, parent));
@@ -111,13 +112,13 @@ public class Scenes
 	/// <summary>
 	/// A blank object with the plain components, at its own point of a 0.4 grid over the view, scale 0.3, so that no two
 	/// touch; children (the fields of a script on a blank object) follow their parent on the grid. A child made for
-	/// Children takes the entry named "field.childN", if the table has one.
+	/// Children takes the entry named "field.childN", if the table has one, and the script it names.
 	/// </summary>
 	GameObject Blank(string name, SceneTable.Entry e, Transform parent)
 	{
 		var go = new GameObject(name);
 		go.AddComponent<MeshRenderer>().sharedMaterial = new Material { name = name };
-		go.AddComponent<Collider>();
+		go.AddComponent<Collider>().center = e != null ? e.ColliderCenter : Vector3.zero;
 		go.AddComponent<AudioSource>().clip = new AudioClip { name = name };
 		go.AddComponent<TextMesh>();
 		go.AddComponent<ParticleEmitter>();
@@ -133,7 +134,8 @@ public class Scenes
 		{
 			SceneTable.Entry child;
 			table.TryGetValue(name + ".child" + i, out child);
-			Blank(name + ".child" + i, child, go.transform);
+			GameObject c = Blank(name + ".child" + i, child, go.transform);
+			if (child != null && child.Script != null) Fill((MonoBehaviour)c.AddComponent(game.GetType(child.Script)), c.transform);
 		}
 		return go;
 	}

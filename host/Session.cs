@@ -10,7 +10,7 @@ using UnityEngine.StandIn;
 
 /// <summary>
 /// One run of the game as the start program drives it: resets the engine, loads a scene, runs commands
-/// (tap NAME, tap, press NAME, release, key KEY, alert BUTTON, wait SECONDS, show) and keeps what was printed.
+/// (tap NAME, tap, press NAME, press, release, key KEY, alert BUTTON, wait SECONDS, show) and keeps what was printed.
 /// </summary>
 public class Session
 {
@@ -82,7 +82,7 @@ public class Session
 				Frames(2);
 				break;
 			case "press":
-				point = PointOf(arg);
+				point = arg == null ? EmptySpot() : PointOf(arg);
 				if (point == null) return;
 				Runtime.MousePosition = point.Value;
 				Runtime.MouseHeld = true;

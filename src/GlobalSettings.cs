@@ -261,7 +261,7 @@ public static class GlobalSettings {
 	// --------------- FROGS ---------------
 
 	// Frogs with a name or an ability of their own (the mystery frogs are named in GamePlay.cs and StartScene.cs)
-	private const int jetFrog = 5, magnetFrog = 10, polyFrog = 15, speedFrog = 20, fireFrog = 25, armourFrog = 30;
+	private const int jetFrog = 5, magnetFrog = 10, polyFrog = 15, speedFrog = 20, fireFrog = 25, armourFrog = 30, crocFrog = 35;
 	private const int medusaFrog = 31, skinnyFrog = 39, xenoFrog = 42, teleFrog = 48, partyFrog = 57, scubaFrog = 59;
 	private static readonly int[] mysteryFrogs = { medusaFrog, skinnyFrog, xenoFrog, teleFrog, partyFrog, scubaFrog };
 
@@ -298,6 +298,7 @@ public static class GlobalSettings {
 			case speedFrog: return "HOPS FASTER\nTHAN THE REST";
 			case fireFrog: return "FIRE CAN'T\nHURT IT";
 			case armourFrog: return "ITS ARMOUR SAVES\nIT ONCE";
+			case crocFrog: return "CROCS CAN'T\nBITE IT";
 			case medusaFrog: return "SNAKES CAN'T\nHURT HER";
 			case xenoFrog: return "FLIES AND FLAPS\nLIKE A SAUCER";
 			case partyFrog: return "CHANGES COLOUR\nWITH EVERY FLY";
@@ -380,6 +381,7 @@ public static class GlobalSettings {
 		switch (frogNum) {
 			case fireFrog: return new Immunity(AttackType.Fire, true);
 			case armourFrog: return new Immunity(AttackType.All, false);
+			case crocFrog: return new Immunity(AttackType.Croc, true);
 			case medusaFrog: return new Immunity(AttackType.Snake, true);
 			default: return new Immunity(AttackType.None, false);
 		}

@@ -1,5 +1,6 @@
 // Stand-in for the Prime31 Google In-App Billing plug-in (GoogleIAB, GoogleIABManager, GooglePurchase, GoogleSkuInfo).
 // It answers unpaid: nothing is owned, and a purchase fails (code 6, an error) unless a test paid for it first.
+// The products asked for are listed at one price, $0.99, as a store lists what it sells.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -23,7 +24,7 @@ public static class GoogleIAB
 	public static void queryInventory(string[] skus)
 	{
 		Debug.Log("GoogleIAB.queryInventory " + string.Join(",", skus));
-		GoogleIABManager.inventory();
+		GoogleIABManager.inventory(skus);
 	}
 
 	public static void purchaseProduct(string sku)
@@ -72,9 +73,12 @@ public class GoogleIABManager : MonoBehaviour
 		later(() => billingSupportedEvent?.Invoke());
 	}
 
-	internal static void inventory()
+	internal static void inventory(string[] skus)
 	{
-		later(() => queryInventorySucceededEvent?.Invoke(new List<GooglePurchase>(), new List<GoogleSkuInfo>()));
+		var details = new List<GoogleSkuInfo>();
+		foreach (string sku in skus)
+			details.Add(new GoogleSkuInfo { productId = sku, price = "$0.99", priceAmountMicros = 990000 });
+		later(() => queryInventorySucceededEvent?.Invoke(new List<GooglePurchase>(), details));
 	}
 
 	internal static void purchased(string sku)

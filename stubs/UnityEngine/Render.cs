@@ -209,7 +209,17 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public Bounds bounds { get { return StandIn.Runtime.Box(transform); } }
+		/// <summary>BoxCollider's centre, in the object's own (scaled) units.</summary>
+		public Vector3 center;
+		public Bounds bounds
+		{
+			get
+			{
+				Bounds b = StandIn.Runtime.Box(transform);
+				b.center += Vector3.Scale(transform.lossyScale, center);
+				return b;
+			}
+		}
 	}
 
 	/// <summary>Counts the particles it is asked to emit.</summary>

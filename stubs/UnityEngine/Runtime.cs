@@ -235,7 +235,7 @@ namespace UnityEngine.StandIn
 				if (go.destroyed) continue;
 				bool receiver = HasReceiver(go);
 				foreach (Component c in go.components)
-					if (c is Collider && ((Collider)c).enabled) cols.Add(((Collider)c, Box(c.transform), receiver));
+					if (c is Collider && ((Collider)c).enabled) cols.Add(((Collider)c, ((Collider)c).bounds, receiver));
 			}
 			var now = new HashSet<long>();
 			var enter = new List<(Collider, Collider)>();
