@@ -23,17 +23,16 @@ public class Session
 		Runtime.Reset();
 		Directory.CreateDirectory(saveDir);
 		Runtime.PersistentDataPath = Path.GetFullPath(saveDir);
-		NewProcess(typeof(GamePlay).Assembly);
-		NewProcess(typeof(GoogleIAB).Assembly);
+		NewProcess();
 		Runtime.BuildScene = Scenes.Build;
 		Runtime.LoadLevel(scene);
 		Runtime.Frame();
 	}
 
 	/// <summary>The static state of the game and the plug-ins as a new process has it: defaults, then the static initialisers.</summary>
-	static void NewProcess(Assembly assembly)
+	public static void NewProcess()
 	{
-		foreach (Type type in assembly.GetTypes())
+		foreach (Type type in typeof(GamePlay).Assembly.GetTypes().Concat(typeof(GoogleIAB).Assembly.GetTypes()))
 		{
 			if (type.IsGenericTypeDefinition) continue;
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Xunit;
+using static Check;
 
 /// <summary>
 /// The free gift (scene 4) as the start program runs it: the prize, the next gift, the way out.
@@ -8,8 +9,6 @@ using Xunit;
 public class GiftTests
 {
 	string saveDir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-
-	static bool Shown(Session s, string name) { return s.Find(name).transform.position.x > -500; }
 
 	[Fact]
 	public void TheBoxGivesItsPrizeAndTheGiftIsNoLongerDue()

@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
+using static Check;
 
 /// <summary>
 /// The menu (scene 1) as the start program runs it: its decorations, badges and taps.
@@ -13,8 +14,6 @@ public class MenuTests
 	string saveDir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
 
 	Session Menu() { return new Session(1, saveDir); }
-
-	static bool Shown(Session s, string name) { return s.Find(name).transform.position.x > -500; }
 
 	static string Texture(Session s, string name) { return s.Find(name).GetComponent<Renderer>().sharedMaterial.mainTexture.name; }
 

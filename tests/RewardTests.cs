@@ -1,10 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
+using static Check;
 
 /// <summary>
 /// The run's rewards and extras (scene 2): bonus letters, mystery frogs, the secret room, flies for a video,
@@ -26,8 +26,6 @@ public class RewardTests
 		saved();
 		menu.End();
 	}
-
-	static int Count(string log, string text) { return Regex.Matches(log, Regex.Escape(text)).Count; }
 
 	/// <summary>
 	/// The layout puts letters out from score 10 on (GamePlay.5.cs:64-117); here the pooled letters come, one after

@@ -1,9 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static Check;
 
 /// <summary>
 /// A run of the game (scene 2) as the start program plays it: hops, flies, the end of the run, pause and the
@@ -20,8 +20,6 @@ public class RunTests
 	const string ScoreTwoThenMiss = "tap popupButtonOk\ntap\nwait 1\ntap\nwait 0.3\ntap popupButtonOk\ntap\nwait 3\ntap\nwait 4";
 
 	Session Run() { return new Session(2, saveDir); }
-
-	static int Count(string log, string text) { return Regex.Matches(log, Regex.Escape(text)).Count; }
 
 	[Fact]
 	public void ARunScoresItsFliesThenShowsAndSavesTheScore()

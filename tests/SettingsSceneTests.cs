@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Xunit;
+using static Check;
 
 /// <summary>
 /// The settings scene (5) as the start program runs it: switches, restoring purchases, leaving.
@@ -10,8 +11,6 @@ public class SettingsSceneTests
 	string saveDir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
 
 	Session Settings() { return new Session(5, saveDir); }
-
-	static bool Shown(Session s, string name) { return s.Find(name).transform.position.x > -500; }
 
 	[Fact]
 	public void SwitchesFlipTheirOverlaysAndAreSavedForTheNextStart()

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection.Emit;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -14,18 +13,7 @@ public class SettingsTests
 	{
 		PlayerPrefs.Save();
 		Runtime.Reset();
-		RunStaticInitialisation(typeof(GlobalSettings));
-		RunStaticInitialisation(typeof(GiftRewardScheduler));
-	}
-
-	/// <summary>Runs it again (TypeInitializer.Invoke would only make sure it has run once).</summary>
-	static void RunStaticInitialisation(Type type)
-	{
-		var rerun = new DynamicMethod("rerun", null, Type.EmptyTypes, type.Module, true);
-		ILGenerator il = rerun.GetILGenerator();
-		il.Emit(OpCodes.Call, type.TypeInitializer);
-		il.Emit(OpCodes.Ret);
-		rerun.Invoke(null, null);
+		Session.NewProcess();
 	}
 
 	static void NewPlayer()

@@ -1,9 +1,9 @@
 using System;
 using System.IO;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
+using static Check;
 
 /// <summary>
 /// The shop (scene 3) as the start program runs it: buying frogs and packs, rating, going back.
@@ -21,8 +21,6 @@ public class ShopTests
 
 	static string Text(Session shop, string name) { return shop.Find(name).GetComponent<TextMesh>().text; }
 	static ShopScript.MenuMode Menu() { return Camera.main.GetComponent<ShopScript>().currentMenu; }
-	static int Count(string log, string text) { return Regex.Matches(log, Regex.Escape(text)).Count; }
-
 	[Fact]
 	public void EnteringTheShopGivesTheStartingFliesAndGemsOnce()
 	{
