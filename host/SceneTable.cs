@@ -105,10 +105,11 @@ public static class SceneTable
 			["scoreTextShadow"] = new Entry { Parent = "scoreText" },
 			["bestScoreTextShadow"] = new Entry { Parent = "bestScoreText" },
 			["gameOverButtonsGroup"] = new Entry { Parent = "Main Camera", Position = new Vector3(1, -0.345f, 0), Scale = new Vector3(1, 1, 1) },
-			// The row menu, OK, shop, leaderboard (GamePlay sets the menu and OK x at Start).
+			// The row menu, OK, shop (in its group), leaderboard (GamePlay sets the menu and OK x and the shop group's x at Start).
 			["gameOverMenuButton"] = new Entry { Parent = "gameOverButtonsGroup", Position = new Vector3(-2.1f, -2, 0), Scale = new Vector3(1, 0.5f, 1) },
 			["gameOverOkButton"] = new Entry { Parent = "gameOverButtonsGroup", Position = new Vector3(-0.7f, -2, 0), Scale = new Vector3(1, 0.5f, 1) },
-			["gameOverShopButton"] = new Entry { Parent = "gameOverButtonsGroup", Position = new Vector3(0.7f, -2, 0), Scale = new Vector3(1, 0.5f, 1) },
+			["gameOverShopButtonGroup"] = new Entry { Parent = "gameOverButtonsGroup", Position = new Vector3(0.7f, -2, 0), Scale = new Vector3(1, 1, 1) },
+			["gameOverShopButton"] = new Entry { Parent = "gameOverShopButtonGroup", Position = new Vector3(0.7f, -2, 0), Scale = new Vector3(1, 0.5f, 1) },
 			["gameOverLeaderboardButtonAndroid"] = new Entry { Parent = "gameOverButtonsGroup", Position = new Vector3(2.1f, -2, 0), Scale = new Vector3(1, 0.5f, 1) },
 			["gameOverParent"] = new Entry { Parent = "Main Camera", Position = Vector3.zero, Scale = new Vector3(1, 1, 1) },
 			["gameOverScore3DText"] = new Entry { Parent = "gameOverParent" },

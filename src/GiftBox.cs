@@ -167,7 +167,10 @@ public class GiftBox : MonoBehaviour
 		else if (currentGiftBoxState == GiftBoxState.PrizeShown) 
 		{
 			if (Input.GetMouseButtonDown(0) || Input.GetKeyDown(KeyCode.Escape))
+			{
 				Application.LoadLevel(GlobalSettings.redirectToMainMenuAfterGiftScene ? 1 : 2);
+				GlobalSettings.redirectToMainMenuAfterGiftScene = false;
+			}
 			
 			AnimateYouWonDisplay();
 			

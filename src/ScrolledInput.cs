@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The scrolled frog list: a press that moves drags the list up and down; a press that is let go
-/// without moving is a click on the button under it.
+/// without moving is a click on the button under it. The list scrolls only while it is the shop's menu in use.
 /// </summary>
 public class ScrolledInput : MonoBehaviour
 {
@@ -10,6 +10,8 @@ public class ScrolledInput : MonoBehaviour
 
 	public static bool hasScrolled { get; private set; }	// the press moved the list
 	public static bool hasntScrolled { get; private set; }	// the press was let go without moving
+
+	public ShopScript shop;
 
 	private bool pressing = false;
 	private Vector3 pressStart;
@@ -27,6 +29,11 @@ public class ScrolledInput : MonoBehaviour
 	}
 
 	void Update () {
+		if (shop.currentMenu != ShopScript.MenuMode.SHOP) {
+			pressing = false;
+			return;
+		}
+
 		if (Input.GetMouseButtonDown(0)) {
 			pressing = true;
 			hasScrolled = false;

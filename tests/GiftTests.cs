@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using UnityEngine.StandIn;
 using Xunit;
 using static Check;
 
@@ -40,6 +41,10 @@ public class GiftTests
 		Assert.Equal(4, gift.LoadedLevel);
 		gift.Run("wait 3\ntap");
 		Assert.Equal(1, gift.LoadedLevel);
+
+		Runtime.LoadLevel(4);    // a later gift in the same run, as from the game over
+		gift.Run("tap giftBoxFrame\nwait 3\ntap");
+		Assert.Equal(2, gift.LoadedLevel);
 	}
 
 	[Fact]

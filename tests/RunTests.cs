@@ -44,6 +44,7 @@ public class RunTests
 		Session run = Run();
 		run.Run("tap popupButtonOk\ntap\nwait 0.2\ntap pauseButton");
 		Vector3 paused = run.Find("playerFrog").transform.position;
+		Assert.False(Shown(run, "gameOverShopButton"));
 		run.Do("wait 1");
 		Assert.Equal(paused, run.Find("playerFrog").transform.position);
 		run.Run("tap gameOverOkButton\nwait 1");

@@ -86,7 +86,7 @@ public class ShopTests
 	public void RatingTheAppGivesItsRewardOnce()
 	{
 		Session shop = Shop();
-		shop.Run("tap buttonAddFlies\ntap packButtons[0]\nalert Rate it now\nwait 1\ntap packButtons[0]");
+		shop.Run("tap buttonAddFlies\ntap packButtons[0]\nalert Rate it now\nwait 1\nalert Rate it now\nwait 1\ntap packButtons[0]");
 
 		Assert.Equal("1100", Text(shop, "numberOfAdd3DText"));
 		Assert.Equal(1, Count(shop.Log, "OpenURL"));
@@ -97,8 +97,10 @@ public class ShopTests
 	public void BackAndEscapeLeaveTheAddPanelThenTheShop()
 	{
 		Session shop = Shop();
-		shop.Run("tap buttonAddGems\nkey Escape");
+		float listY = shop.Find("frogList").transform.position.y;
+		shop.Run("tap buttonAddGems\npress\npress buttonPackShopBack\nrelease\nkey Escape");
 		Assert.Equal(ShopScript.MenuMode.SHOP, Menu());
+		Assert.Equal(listY, shop.Find("frogList").transform.position.y);    // a drag on the panel left the list alone
 
 		shop.Run("tap buttonAddFlies\ntap buttonPackShopBack");
 		Assert.Equal(ShopScript.MenuMode.SHOP, Menu());

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: vectors, colours, bounds, Mathf and Random.
+// Stand-in for the Unity engine: vectors, rects, colours, bounds, Mathf and Random.
 using System;
 
 namespace UnityEngine
@@ -45,6 +45,13 @@ namespace UnityEngine
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
+	}
+
+	public struct Rect
+	{
+		public float x, y, width, height;
+
+		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 	}
 
 	public struct Quaternion

@@ -156,6 +156,13 @@ namespace UnityEngine
 		public void SetPixels(Color[] colors) { Array.Copy(colors, pixels, pixels.Length); }
 		public void Apply() { }
 
+		/// <summary>There is no renderer, so the screen reads as blank (opaque black) pixels, put at (destX, destY).</summary>
+		public void ReadPixels(Rect source, int destX, int destY)
+		{
+			for (int y = 0; y < (int)source.height; y++)
+				for (int x = 0; x < (int)source.width; x++) SetPixel(destX + x, destY + y, new Color(0, 0, 0));
+		}
+
 		/// <summary>A real PNG (8-bit RGBA, rows from the top, as PNG wants).</summary>
 		public byte[] EncodeToPNG()
 		{
