@@ -65,8 +65,8 @@ public class ArmourExplode : MonoBehaviour
     explodeRenderer1.sharedMaterial.mainTexture = GlobalSettings.GetFrogFrame("FROG_PARTS", explodePartIndex);
 
     // Visual setup
+    ResetAll();
     isExploding   = true;
-    explodeTimer  = 0f;
     explodeParts  = quadMode ? explodeQuad : explodeDual;
 
     for (int p = 0; p < explodeParts.Length; p++)

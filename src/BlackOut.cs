@@ -118,13 +118,12 @@ public class BlackOut : MonoBehaviour {
 					alpha = alphaFader.value;
 				}
 
-				// For fade-out the counter's rising value is inverted. A counter at 0.25 gives an
-				// alpha of 0.75.
-				fadeColor.a = fadeOutMode ? HelpMath.Inverse (alpha) : alpha;
 				if (smoothFadeStart || smoothFadeEnd) {
 					alpha = HelpMath.Smooth (alpha, smoothFadeStart, smoothFadeEnd);
 				}
-				SetAlpha (alpha);
+				// For fade-out the counter's rising value is inverted. A counter at 0.25 gives an
+				// alpha of 0.75.
+				SetAlpha (fadeOutMode ? HelpMath.Inverse (alpha) : alpha);
 			}
 
 			if (hasElapsed)
@@ -133,6 +132,7 @@ public class BlackOut : MonoBehaviour {
 	}
 
 	void SetAlpha (float alpha) {
+		fadeColor.a = alpha;
 		renderer.material.color = fadeColor;
 	}
 

@@ -67,11 +67,11 @@ public class Boost : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Any collider tagged "Player" starts the boost. The enabled flag is not checked here.
+	/// Any collider tagged "Player" starts the boost while the pad is enabled.
 	/// </summary>
 	void OnTriggerEnter(Collider other)
 	{
-		if (other.gameObject.tag == "Player") {
+		if (enabled && other.gameObject.tag == "Player") {
 			StartBoost ();
 		}
 	}

@@ -179,7 +179,9 @@ public class Cat : MonoBehaviour
 		if (walkingRightFrame1.renderer.isVisible ||
 		    walkingRightFrame2.renderer.isVisible ||
 		    walkingLeftFrame1.renderer.isVisible ||
-		    walkingLeftFrame2.renderer.isVisible)
+		    walkingLeftFrame2.renderer.isVisible ||
+		    attackingFrame1.renderer.isVisible ||
+		    attackingFrame2.renderer.isVisible)
 		{
 			return true;
 		}

@@ -329,7 +329,7 @@ public partial class GamePlay : MonoBehaviour
 			this.OnChuteOpen();
 			return;
 		}
-		if (this.falling || this.jumping)
+		if (this.falling || (this.jumping && !flag))
 		{
 			this.OnChuteOpen();
 			return;

@@ -362,7 +362,7 @@ public partial class GamePlay : MonoBehaviour {
 				
 				Color backColor = 
 					newTex.GetPixel((int)(x + startPos.x), 
-									(int)(y + startPos.y)) * (1f - overlayColor.a);
+									(int)(y + startPos.y)) * (1f - overlay.GetPixel(x, y).a);
 				
 				newTex.SetPixel((int)(x + startPos.x), 
 								(int)(y + startPos.y), 

@@ -477,14 +477,6 @@ public partial class GamePlay : MonoBehaviour
 			OnPlayerHitLetter(theLetter);
 		}
 		
-		// While riding a platform, the check returns early, before fly scoring and the
-		// moving-platform landing check. Flies are not counted on frames where the frog is locked
-		// to a platform.
-		if(lockedToMovingPlatform)
-		{
-			return true;
-		}
-		
 		if(thePlayerScript.HasCaughtFly())
 		{
 			currentScore++;
@@ -514,6 +506,13 @@ public partial class GamePlay : MonoBehaviour
 
 		}
 
+		// While riding a platform, the check returns early, before the moving-platform landing
+		// check.
+		if(lockedToMovingPlatform)
+		{
+			return true;
+		}
+		
 		if(thePlayerScript.hasLandedOnMovingPlatform)
 		{
 			thePlayerScript.ResetCrash();
@@ -928,7 +927,7 @@ public partial class GamePlay : MonoBehaviour
 				{
 					steamBuffer[i].EnableSteamSounds();
 				}else{
-					steamBuffer[i].EnableSteamSounds();
+					steamBuffer[i].DisableSteamSounds();
 				}
 			}
 		}
@@ -951,7 +950,7 @@ public partial class GamePlay : MonoBehaviour
 				{
 					spearBuffer[i].EnableSpearSounds();
 				}else{
-					spearBuffer[i].EnableSpearSounds();
+					spearBuffer[i].DisableSpearSounds();
 				}
 			}
 		}

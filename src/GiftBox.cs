@@ -517,8 +517,6 @@ public class GiftBox : MonoBehaviour
 				{
 					giftBoxFrame.transform.localScale = Vector3.Lerp(giftBoxFrame.transform.localScale, openAnimationReadyToExplodeMaxScale, openAnimationSpeed * 2.5f * Time.smoothDeltaTime);
 					
-					openAnimationReadyToExplodeExpanding = !openAnimationReadyToExplodeExpanding;
-					
 					if (HasGrownToEqualScale(giftBoxFrame.localScale, openAnimationReadyToExplodeMaxScale))
 					{	
 						openAnimationReadyToExplodeExpanding = !openAnimationReadyToExplodeExpanding;

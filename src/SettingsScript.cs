@@ -308,7 +308,7 @@ public class SettingsScript : MonoBehaviour
 
 		// get leaderboard
 		if(PlayGameServices.isSignedIn()) {
-			PlayGameServices.showAchievements();
+			PlayGameServices.showLeaderboard(GlobalSettings.leaderboardID);
 		}
 		else {
 			PlayGameServices.authenticate();

@@ -113,6 +113,7 @@ public class ShopScript : MonoBehaviour
 	
 	private void ShowLoadingScreen() {
 		showingLoadingScreen = true;
+		loadingTimer = 0f;
 		Helpers.ShowItem(blackScreen);
 	}
 

@@ -16,4 +16,6 @@ public class Spear : MonoBehaviour
 	}
 
 	public void EnableSpearSounds() {}
+
+	public void DisableSpearSounds() {}
 }

@@ -127,13 +127,17 @@ public class HazardTests
 	}
 
 	[Fact]
-	public void ABoostThrowsTheFrogUp()
+	public void ABoostThrowsTheFrogUpUnlessDisabled()
 	{
-		Session run = Run();
-		Transform boost = Runtime.Objects.First(o => o.name == "boostMaster(Clone)").transform;
-		boost.position = Frog(run).position - new Vector3(0, 0.3f, 0);
-		run.Do("wait 0.5");
-		Assert.True(Frog(run).position.y > 5);
+		foreach (bool enabled in new[] { false, true })
+		{
+			Session run = Run();
+			Transform boost = Runtime.Objects.First(o => o.name == "boostMaster(Clone)").transform;
+			boost.GetComponent<Boost>().SetEnabled(enabled);
+			boost.position = Frog(run).position - new Vector3(0, 0.3f, 0);
+			run.Do("wait 0.5");
+			Assert.Equal(enabled, Frog(run).position.y > 5);
+		}
 	}
 
 	[Fact]

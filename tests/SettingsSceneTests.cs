@@ -60,11 +60,11 @@ public class SettingsSceneTests
 	}
 
 	[Fact]
-	public void LeaderboardSignsInThenShowsTheAchievements()
+	public void LeaderboardSignsInThenShowsTheLeaderboard()
 	{
 		Session settings = Settings();
 		settings.Run("tap buttonLeaderboard\ntap buttonLeaderboard");
-		Assert.Contains("signed in\n> tap buttonLeaderboard\nPlayGameServices achievements", settings.Log);
+		Assert.Contains("signed in\n> tap buttonLeaderboard\nPlayGameServices leaderboard " + GlobalSettings.leaderboardID, settings.Log);
 	}
 
 	[Theory]
