@@ -107,12 +107,12 @@ public partial class GamePlay : MonoBehaviour
         mysteryFrogTriggers.Add(mysteryPartyTrigger, partyNumber);
 
         // If the frog has already been purchased, it won't count automatically. (So that we never have to see it again).
-        mysteryFrogTriggerShowChances.Add(skinnyNumber, new MysteryData(skinnyNumber, 0, 0, 0.1f, true, false));
+        mysteryFrogTriggerShowChances.Add(skinnyNumber, new MysteryData(skinnyNumber, 0, 0, chanceToSeeSkinny, onlySeeSkinnyAtNight, onlySeeSkinnyAtDay));
         // Add throws if a frog number is already present. This is also what the partyNumber lookup
         // below relies on.
-        mysteryFrogTriggerShowChances.Add(xenoNumber, new MysteryData(xenoNumber, scoreNeededToSeeXeno, 0, 0.25f, true, false));
-        mysteryFrogTriggerShowChances.Add(scubaNumber, new MysteryData(scubaNumber, 0, 0, 0.2f, false, false));
-        mysteryFrogTriggerShowChances.Add(partyNumber, new MysteryData(partyNumber, 0, 0, 0.1f, true, false));
+        mysteryFrogTriggerShowChances.Add(xenoNumber, new MysteryData(xenoNumber, scoreNeededToSeeXeno, 0, chanceToSeeXeno, onlySeeXenoAtNight, onlyseeXenoAtDay));
+        mysteryFrogTriggerShowChances.Add(scubaNumber, new MysteryData(scubaNumber, 0, 0, chanceToSeeScuba, onlySeeScubaAtNight, onlySeeScubaAtDay));
+        mysteryFrogTriggerShowChances.Add(partyNumber, new MysteryData(partyNumber, 0, 0, chanceToSeeParty, onlySeePartyAtNight, onlySeePartyAtDay));
 
         // -
         // - INIT PARACHUTE TUTORIAL SLIDE -
@@ -192,13 +192,13 @@ public partial class GamePlay : MonoBehaviour
             GiftRewardScheduler.IncrementGamesPlayedBetweenGiftScheduleShow();
         }
 
-        gravityForce = 22f;
+        gravityForce = defaultGravityForce;
         bestScore = GlobalSettings.GetBestScore();
         bestScoreString.value = bestScore;
 
         ground1SliceWidth = groundCityFenceMaster.transform.localScale.x;
 
-        moveVelocity.x = 4f;
+        moveVelocity.x = startXVelocity;
 
         // -
         // - Init Choppers
@@ -333,7 +333,7 @@ public partial class GamePlay : MonoBehaviour
         mainCamera.transform.position = new Vector3
         (
             mainCamera.transform.position.x,
-            mainCamera.transform.position.y + 0.2f,
+            mainCamera.transform.position.y + cameraYOffset,
             mainCamera.transform.position.z
         );
 
@@ -531,7 +531,7 @@ public partial class GamePlay : MonoBehaviour
         else
         {
             // Use normal parachute gravity force
-            chuteGravityForce = 5f;
+            chuteGravityForce = defaultChuteGravityForce;
         }
 
         // If the frog is a fly magnet
@@ -590,7 +590,7 @@ public partial class GamePlay : MonoBehaviour
             flappyMode = false;
             // Non-flapping frogs get a neutral 0.1 s flap time. flapOnStart keeps its previous
             // value.
-            flapTime = 0.1f;
+            flapTime = flapTimeDefault;
             instantFlapping = false;
             hasFlapFrame = false;
         }
@@ -985,7 +985,7 @@ public partial class GamePlay : MonoBehaviour
         }
 
         // Set up repeating background backplanes
-        for (int i = 0; i < 2; i++)
+        for (int i = 0; i < backplanesTotal; i++)
         {
             // Instantiate it immediately
             if (i > 0)
