@@ -666,23 +666,23 @@ public partial class GamePlay : MonoBehaviour
 
         // Init catch-fly sounds
         int soundNumber = 0;
-        int altSoundNumberB;
-        if (GlobalSettings.FrogHasAltCatchFlySound(currentFrogNum, out altSoundNumberB))
-            soundNumber = (altSoundNumberB + 1);
+        int altCatchFlySoundNumber;
+        if (GlobalSettings.FrogHasAltCatchFlySound(currentFrogNum, out altCatchFlySoundNumber))
+            soundNumber = (altCatchFlySoundNumber + 1);
 
         thePlayerScript.SetSoundNumber(PlayerScript.PlayerAnimation.FRAME_CATCH_FLY, soundNumber);
 
-        int? altSoundNumberC = null;
-        if (GlobalSettings.FrogHasAltParacatchFlySound(currentFrogNum, out altSoundNumberB))
-            altSoundNumberC = (altSoundNumberB + 1);
+        int? paracatchSoundNumber = null;
+        if (GlobalSettings.FrogHasAltParacatchFlySound(currentFrogNum, out altCatchFlySoundNumber))
+            paracatchSoundNumber = (altCatchFlySoundNumber + 1);
 
-        thePlayerScript.SetAlternateSoundNumber(PlayerScript.PlayerAnimation.FRAME_CATCH_FLY, altSoundNumberC);
+        thePlayerScript.SetAlternateSoundNumber(PlayerScript.PlayerAnimation.FRAME_CATCH_FLY, paracatchSoundNumber);
 
         // Init death sounds
         soundNumber = 0;
-        int altSoundNumberD;
-        if (GlobalSettings.FrogHasAltDeathSound(currentFrogNum, out altSoundNumberD))
-            soundNumber = (altSoundNumberD + 1);
+        int altDeathSoundNumber;
+        if (GlobalSettings.FrogHasAltDeathSound(currentFrogNum, out altDeathSoundNumber))
+            soundNumber = (altDeathSoundNumber + 1);
 
         thePlayerScript.SetSoundNumber(PlayerScript.PlayerAnimation.FRAME_DEAD, soundNumber);
 
