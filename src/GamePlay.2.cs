@@ -343,14 +343,14 @@ public partial class GamePlay : MonoBehaviour
         // - Attach the GUI Items to the Camera -
         // -
         Helpers.SetTransformRelativeToCorner(Helpers.GUICorner.CORNER_TOP_LEFT, 0.5f, 0.53f, pauseButton, mainCamera);
-        Helpers.SetTransformRelativeToCorner(Helpers.GUICorner.CORNER_TOP_LEFT, spearYOffset, 0.5f, gemIcon, mainCamera);
+        Helpers.SetTransformRelativeToCorner(Helpers.GUICorner.CORNER_TOP_LEFT, 1.2f, 0.5f, gemIcon, mainCamera);
         Helpers.SetTransformRelativeToCorner(Helpers.GUICorner.CORNER_TOP_LEFT, 0.5f, 1.1f, gemIconSmall, mainCamera);
         Helpers.SetTransformRelativeToCorner(Helpers.GUICorner.CORNER_TOP_RIGHT, 0.9f, 0.45f, scoreText.transform, mainCamera);
         Helpers.SetTransformRelativeToCorner(Helpers.GUICorner.CORNER_TOP_RIGHT, 0.5f, 0.45f, flyScoreIcon.transform, mainCamera);
         Helpers.SetTransformRelativeToCorner(Helpers.GUICorner.CORNER_TOP_RIGHT, 0.4f, 1.1f, bestScoreText.transform, mainCamera);
 
-        Helpers.SetTransformRelativeToCorner(Helpers.GUICorner.CORNER_BOTTOM_RIGHT, squidYOffset, 0.5f, recordButtonUp, mainCamera);
-        Helpers.SetTransformRelativeToCorner(Helpers.GUICorner.CORNER_BOTTOM_RIGHT, squidYOffset, 0.5f, recordButtonDown, mainCamera);
+        Helpers.SetTransformRelativeToCorner(Helpers.GUICorner.CORNER_BOTTOM_RIGHT, 0.8f, 0.5f, recordButtonUp, mainCamera);
+        Helpers.SetTransformRelativeToCorner(Helpers.GUICorner.CORNER_BOTTOM_RIGHT, 0.8f, 0.5f, recordButtonDown, mainCamera);
 
         Helpers.HideItem(recordButtonUp);
         Helpers.HideItem(recordButtonDown);
