@@ -4,7 +4,7 @@ public partial class GamePlay : MonoBehaviour
 {
 	private void CreateNextTerrainSections(bool firstRun)
 	{
-		float num = this.lastSliceXPos;
+		float sliceXPos = this.lastSliceXPos;
 		float y = this.groundCityFenceMaster.transform.position.y;
 		float z = this.groundCityFenceMaster.transform.position.z;
 		if (firstRun)
@@ -14,8 +14,8 @@ public partial class GamePlay : MonoBehaviour
 			// slice except the first.
 			for (int i = 0; i < this.groundSliceBuffer.Length; i++)
 			{
-				this.groundSliceBuffer[i].position = new Vector3(num, y, z);
-				num += this.ground1SliceWidth;
+				this.groundSliceBuffer[i].position = new Vector3(sliceXPos, y, z);
+				sliceXPos += this.ground1SliceWidth;
 				// While the parachute tutorial is still due, the opening run is fixed: a plain
 				// platform after slice 1, a chopper after slice 2 and another plain platform after
 				// slice 3, so the tutorial popup always meets the same layout. Slices from 4
@@ -24,28 +24,28 @@ public partial class GamePlay : MonoBehaviour
 				{
 					if (i == 1)
 					{
-						this.AddMovingPlatform(new Vector3(num, 0.6f, this.rafterMaster.transform.position.z), Platform.PlatformType.PLATFORM_NONE);
+						this.AddMovingPlatform(new Vector3(sliceXPos, 0.6f, this.rafterMaster.transform.position.z), Platform.PlatformType.PLATFORM_NONE);
 					}
 					else if (i == 2)
 					{
-						this.AddChopper(new Vector3(num, this.waterLevel + 1f, this.chopperMaster.transform.position.z));
+						this.AddChopper(new Vector3(sliceXPos, this.waterLevel + 1f, this.chopperMaster.transform.position.z));
 					}
 					else if (i == 3)
 					{
-						this.AddMovingPlatform(new Vector3(num, 0.6f, this.rafterMaster.transform.position.z), Platform.PlatformType.PLATFORM_NONE);
+						this.AddMovingPlatform(new Vector3(sliceXPos, 0.6f, this.rafterMaster.transform.position.z), Platform.PlatformType.PLATFORM_NONE);
 					}
 					else if (i > 1)
 					{
-						this.AddRandomMovingPlatform(new Vector3(num, this.GetRandomPlatformYPos(), this.rafterMaster.transform.position.z));
+						this.AddRandomMovingPlatform(new Vector3(sliceXPos, this.GetRandomPlatformYPos(), this.rafterMaster.transform.position.z));
 					}
 				}
 				else if (i == 1)
 				{
-					this.AddRandomMovingPlatform(new Vector3(num, this.GetRandomPlatformYPos(), this.rafterMaster.transform.position.z));
+					this.AddRandomMovingPlatform(new Vector3(sliceXPos, this.GetRandomPlatformYPos(), this.rafterMaster.transform.position.z));
 				}
 				else if (i > 1)
 				{
-					this.AddRandomMovingPlatform(new Vector3(num, this.GetRandomPlatformYPos(), this.rafterMaster.transform.position.z));
+					this.AddRandomMovingPlatform(new Vector3(sliceXPos, this.GetRandomPlatformYPos(), this.rafterMaster.transform.position.z));
 				}
 			}
 		}
@@ -56,23 +56,23 @@ public partial class GamePlay : MonoBehaviour
 			// be sunk 9999 units, so the ground stays hidden for one more slice after the lake.
 			if (this.hideGroundYPosNextSlice)
 			{
-				this.groundSliceBuffer[0].position = new Vector3(num, this.groundSliceBuffer[0].position.y, z);
+				this.groundSliceBuffer[0].position = new Vector3(sliceXPos, this.groundSliceBuffer[0].position.y, z);
 				this.hideGroundYPosNextSlice = false;
 			}
 			else
 			{
-				this.groundSliceBuffer[0].position = new Vector3(num, y, z);
+				this.groundSliceBuffer[0].position = new Vector3(sliceXPos, y, z);
 			}
-			num += this.ground1SliceWidth;
+			sliceXPos += this.ground1SliceWidth;
 			// Rotate the buffer left by one so index 0 is again the leftmost slice. The moved
-			// slice ends up last, and the local transform keeps a reference to it for the lake
+			// slice ends up last, and movedSlice keeps a reference to it for the lake
 			// branch below.
-			Transform transform = this.groundSliceBuffer[0];
+			Transform movedSlice = this.groundSliceBuffer[0];
 			for (int j = 1; j < this.groundSliceBuffer.Length; j++)
 			{
 				this.groundSliceBuffer[j - 1] = this.groundSliceBuffer[j];
 			}
-			this.groundSliceBuffer[this.groundSliceBuffer.Length - 1] = transform;
+			this.groundSliceBuffer[this.groundSliceBuffer.Length - 1] = movedSlice;
 			// A new land section is chosen only when the segment count reaches segmentNextLand
 			// exactly. An overshoot never matches again.
 			if (this.segmentsAdded == this.segmentNextLand)
@@ -152,43 +152,43 @@ public partial class GamePlay : MonoBehaviour
 				if (this.parkMode)
 				{
 					Helpers.HideItem(this.groundSliceBuffer[0].GetChild(0));
-					this.AddParkGround(new Vector3(num, this.parkGroundSliceMaster.transform.position.y, this.parkGroundSliceMaster.transform.position.z), true);
+					this.AddParkGround(new Vector3(sliceXPos, this.parkGroundSliceMaster.transform.position.y, this.parkGroundSliceMaster.transform.position.z), true);
 				}
 				else if (this.shortBuildingMode)
 				{
-					this.AddShortBuilding(new Vector3(num, this.shortBuildingSliceMaster.transform.position.y, this.shortBuildingSliceMaster.transform.position.z), true);
+					this.AddShortBuilding(new Vector3(sliceXPos, this.shortBuildingSliceMaster.transform.position.y, this.shortBuildingSliceMaster.transform.position.z), true);
 				}
 				else
 				{
-					this.AddBuilding(new Vector3(num, this.groundBuildingSliceMaster.transform.position.y, this.groundBuildingSliceMaster.transform.position.z), true);
+					this.AddBuilding(new Vector3(sliceXPos, this.groundBuildingSliceMaster.transform.position.y, this.groundBuildingSliceMaster.transform.position.z), true);
 				}
 			}
 			else if (this.lakeMode)
 			{
-				Helpers.HideItem(transform.GetChild(0));
+				Helpers.HideItem(movedSlice.GetChild(0));
 				this.lastWasParkBoost = false;
 				// Inside a lake, every recycled slice after the first is dropped 9999 units so it
 				// sits out of view under the water. On the last lake segment the next slice is
 				// also flagged to stay hidden.
 				if (this.currentGroundSegment > 0)
 				{
-					transform.position = new Vector3(transform.position.x, transform.position.y - 9999f, transform.position.z);
+					movedSlice.position = new Vector3(movedSlice.position.x, movedSlice.position.y - 9999f, movedSlice.position.z);
 				}
 				if (this.currentGroundSegment == this.groundSegmentsLength - 1)
 				{
 					Helpers.HideItem(this.groundSliceBuffer[0].GetChild(0));
 					this.hideGroundYPosNextSlice = true;
 				}
-				this.AddLakeGround(new Vector3(num, this.lakeGroundSliceMaster.transform.position.y, this.lakeGroundSliceMaster.transform.position.z));
+				this.AddLakeGround(new Vector3(sliceXPos, this.lakeGroundSliceMaster.transform.position.y, this.lakeGroundSliceMaster.transform.position.z));
 			}
 			else
 			{
 				this.lastSteamAddedWasSecret = false;
-				this.AddRandomMovingPlatform(new Vector3(num, this.GetRandomPlatformYPos(), this.rafterMaster.transform.position.z));
+				this.AddRandomMovingPlatform(new Vector3(sliceXPos, this.GetRandomPlatformYPos(), this.rafterMaster.transform.position.z));
 			}
 			this.segmentsAdded++;
 		}
-		this.lastSliceXPos = num;
+		this.lastSliceXPos = sliceXPos;
 		this.firstGroundSlice = this.groundSliceBuffer[0].transform;
 	}
 	private float GetRandomFallingPlatformYPos()
@@ -308,7 +308,7 @@ public partial class GamePlay : MonoBehaviour
 			}
 			this.firstJump = false;
 		}
-		bool flag = false;
+		bool releasedFromPlatform = false;
 		// Release the frog from whichever platform holds it. When this happens the tap counts as a
 		// fresh jump even though jumping is still set.
 		if (this.lockedToMovingPlatform)
@@ -318,18 +318,18 @@ public partial class GamePlay : MonoBehaviour
 				if (this.platformBuffer[i] != null && this.platformBuffer[i].GetLockedToPlatform())
 				{
 					this.platformBuffer[i].SetLockedToPlatform(false, this.playerFrog);
-					flag = true;
+					releasedFromPlatform = true;
 					this.lockedToMovingPlatform = false;
 				}
 			}
 		}
 		// A tap while already in the air opens the parachute instead of jumping again.
-		if (this.jumping && !flag)
+		if (this.jumping && !releasedFromPlatform)
 		{
 			this.OnChuteOpen();
 			return;
 		}
-		if (this.falling || (this.jumping && !flag))
+		if (this.falling || (this.jumping && !releasedFromPlatform))
 		{
 			this.OnChuteOpen();
 			return;
@@ -366,17 +366,17 @@ public partial class GamePlay : MonoBehaviour
 		}
 		GlobalSettings.SetSittingFrogMaterialOn(this.gameOverScoreFrog, this.sittingFrogRgbMaterial);
 		GlobalSettings.SetSittingFrogMaterialOn(this.gameOverShopButtonFrog, this.sittingFrogRgbMaterial);
-		float num = GlobalSettings.GetCurrentFrogOffset(frogPixelSize);
-		HelpUnity.MoveY(this.gameOverShopButtonFrog, num * -0.5f);
+		float frogOffset = GlobalSettings.GetCurrentFrogOffset(frogPixelSize);
+		HelpUnity.MoveY(this.gameOverShopButtonFrog, frogOffset * -0.5f);
 		float y;
 		Color red;
 		Color green;
 		Color blue;
-		bool flag;
-		if (GlobalSettings.FrogHasAltTongue(out red, out green, out blue, out y, out flag))
+		bool showTongue;
+		if (GlobalSettings.FrogHasAltTongue(out red, out green, out blue, out y, out showTongue))
 		{
 			HelpUnity.SetY(this.gameOverScoreFrog, y, true);
-			if (flag)
+			if (showTongue)
 			{
 				this.gameOverScoreFrogTongue.renderer.material.SetColor("_ColorR", red);
 				this.gameOverScoreFrogTongue.renderer.material.SetColor("_ColorG", green);
@@ -403,9 +403,9 @@ public partial class GamePlay : MonoBehaviour
 		Helpers.HideItem(this.bestScoreText.transform);
 		Helpers.ShowItem(this.gameOverButtonsGroup);
 		GiftRewardScheduler.CheckForGift();
-		int bestScore = GlobalSettings.GetBestScore();
+		int storedBestScore = GlobalSettings.GetBestScore();
 		// Only write the stored best when this run beat it.
-		if (GamePlay.bestScore > bestScore)
+		if (GamePlay.bestScore > storedBestScore)
 		{
 			GlobalSettings.SetBestScore(GamePlay.bestScore);
 		}
@@ -543,11 +543,11 @@ public partial class GamePlay : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 position = this.thePlayerScript.transform.position;
+		Vector3 frogPos = this.thePlayerScript.transform.position;
 		for (int i = 0; i < this.flyBuffer.Length; i++)
 		{
-			Vector3 position2 = this.flyBuffer[i].transform.position;
-			if (!this.flyBuffer[i].GeIsMagnet() && Vector3.Distance(position2, position) < this.minFlyMagnetDistance)
+			Vector3 flyPos = this.flyBuffer[i].transform.position;
+			if (!this.flyBuffer[i].GeIsMagnet() && Vector3.Distance(flyPos, frogPos) < this.minFlyMagnetDistance)
 			{
 				this.flyBuffer[i].BeginMagnetToFrog(this.thePlayerScript);
 			}
@@ -824,16 +824,16 @@ public partial class GamePlay : MonoBehaviour
 					VideoSharingManager.StartRecording();
 					return;
 				}
-				int num;
+				int frogNumber;
 				// Triggers 39 and 57 have their own handling. Any other number only logs an error,
 				// and both cases still show the Mystery popup.
-				if (Helpers.GetButtonHits<int>(this.mysteryFrogTriggers, out num))
+				if (Helpers.GetButtonHits<int>(this.mysteryFrogTriggers, out frogNumber))
 				{
-					if (num != 39)
+					if (frogNumber != 39)
 					{
-						if (num != 57)
+						if (frogNumber != 57)
 						{
-							Debug.LogError(string.Format("GMPL: ERROR: hit unexpected mystery frog trigger number {0}, which has not yet been coded for", num));
+							Debug.LogError(string.Format("GMPL: ERROR: hit unexpected mystery frog trigger number {0}, which has not yet been coded for", frogNumber));
 						}
 						else
 						{
@@ -848,7 +848,7 @@ public partial class GamePlay : MonoBehaviour
 					{
 						this.soundDropDownPipe.audio.Play();
 					}
-					this.ShowPopup(GamePlay.Popup.Mystery, num);
+					this.ShowPopup(GamePlay.Popup.Mystery, frogNumber);
 					return;
 				}
 				// In the lake, a tap is a swim kick instead of a jump.
