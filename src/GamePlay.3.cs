@@ -505,7 +505,7 @@ public partial class GamePlay : MonoBehaviour
 		this.gameOverButtonsGroup.localPosition = pauseButtonPos;
 		HelpUnity.SetXY(this.gameOverButtonsGroup, pauseButtonPos, true);
 		this.OnPauseOffsetGameOverButtonsAndroid();
-		this.ShowPopup(GamePlay.Popup.Pause);
+		this.ShowPopup(Popup.Pause);
 		if (GlobalSettings.CanAffordNewFrog())
 		{
 			Helpers.ShowItem(this.shopCounterPopupMenu);
@@ -778,7 +778,7 @@ public partial class GamePlay : MonoBehaviour
 					Helpers.HideItem(this.duplicateGemIconSmallParent);
 				}
 				this.frogDeathScreenPos = this.mainCamera.WorldToScreenPoint(this.playerFrog.transform.position);
-				base.StartCoroutine("QuickCaptureScreen");
+				this.StartCoroutine("QuickCaptureScreen");
 				this.takenGameOverScreenshot = true;
 			}
 			if (this.hitDeadlyObject)
@@ -848,7 +848,7 @@ public partial class GamePlay : MonoBehaviour
 					{
 						this.soundDropDownPipe.audio.Play();
 					}
-					this.ShowPopup(GamePlay.Popup.Mystery, frogNumber);
+					this.ShowPopup(Popup.Mystery, frogNumber);
 					return;
 				}
 				// In the lake, a tap is a swim kick instead of a jump.
@@ -1018,7 +1018,7 @@ public partial class GamePlay : MonoBehaviour
 		// dropped to 70% of the jump speed of 7, which is 4.9.
 		if (currentScore == 1 && this.moveVelocity.y <= 7.0 * 0.7)
 		{
-			this.ShowPopup(GamePlay.Popup.Chopper);
+			this.ShowPopup(Popup.Chopper);
 			GlobalSettings.DisableParachuteTutorial();
 			this.tutorialParachuteExtraDelay = 0.5f;
 			this.hasShownParachuteTutorial = true;
