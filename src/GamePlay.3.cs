@@ -265,10 +265,10 @@ public partial class GamePlay : MonoBehaviour
 		this.swimKickTimer = 0f;
 		this.jumping = true;
 		this.falling = false;
-		this.moveVelocity.y = 4f * this.swimKickForceMultiplier;
+		this.moveVelocity.y = swimKickForce * this.swimKickForceMultiplier;
 		// The horizontal push is three quarters of the vertical one. With a multiplier of 1, that
 		// is y = 4 and x = 3.
-		this.moveVelocity.x = 4f * this.swimKickForceMultiplier / 4f * 3f;
+		this.moveVelocity.x = swimKickForce * this.swimKickForceMultiplier / 4f * 3f;
 		GlobalSettings.PlaySFX(this.soundSwimKick);
 		PlayerScript.PlayerAnimation playerAnimation;
 		if (this.hasSwimFrame)
@@ -292,7 +292,7 @@ public partial class GamePlay : MonoBehaviour
 		// The first tap from standstill starts forward motion at 4.
 		if (this.moveVelocity.x == 0f)
 		{
-			this.moveVelocity.x = 4f;
+			this.moveVelocity.x = startXVelocity;
 		}
 		if (this.tipVisible)
 		{
@@ -335,7 +335,7 @@ public partial class GamePlay : MonoBehaviour
 			return;
 		}
 		this.jumping = true;
-		this.moveVelocity.y = 7f;
+		this.moveVelocity.y = jumpForce;
 		if (GlobalSettings.soundEnabled)
 		{
 			this.soundJump.audio.Play();
@@ -352,7 +352,7 @@ public partial class GamePlay : MonoBehaviour
 		if (this.playerInLakeWater && this.playerInLakeWater && !GlobalSettings.playerDead)
 		{
 			this.thePlayerScript.SetFrame(PlayerScript.PlayerAnimation.FRAME_JUMP);
-			this.moveVelocity.x = 2f;
+			this.moveVelocity.x = waterSinkXVelocity;
 		}
 		this.jumping = false;
 	}
@@ -726,7 +726,7 @@ public partial class GamePlay : MonoBehaviour
 		if (this.startedRecordMode)
 		{
 			this.recordButtonDownTimer += Time.deltaTime;
-			if (this.recordButtonDownTimer >= 1f)
+			if (this.recordButtonDownTimer >= recordButtonDownDelay)
 			{
 				this.recordButtonDownTimer = 0f;
 				Helpers.HideItem(this.recordButtonDown);
@@ -829,9 +829,9 @@ public partial class GamePlay : MonoBehaviour
 				// and both cases still show the Mystery popup.
 				if (Helpers.GetButtonHits<int>(this.mysteryFrogTriggers, out frogNumber))
 				{
-					if (frogNumber != 39)
+					if (frogNumber != skinnyNumber)
 					{
-						if (frogNumber != 57)
+						if (frogNumber != partyNumber)
 						{
 							Debug.LogError(string.Format("GMPL: ERROR: hit unexpected mystery frog trigger number {0}, which has not yet been coded for", frogNumber));
 						}
@@ -885,7 +885,7 @@ public partial class GamePlay : MonoBehaviour
 				this.turnOffParachuteExtraDelayCounter += Time.smoothDeltaTime;
 				// The extra tutorial delay is cleared once 0.25 seconds plus that delay have
 				// passed, so later chutes use the plain 0.25 seconds.
-				if (this.turnOffParachuteExtraDelayCounter >= 0.25f + this.tutorialParachuteExtraDelay)
+				if (this.turnOffParachuteExtraDelayCounter >= chuteDelay + this.tutorialParachuteExtraDelay)
 				{
 					this.startParachuteDelayCounter = false;
 					this.tutorialParachuteExtraDelay = 0f;
@@ -923,7 +923,7 @@ public partial class GamePlay : MonoBehaviour
 				else
 				{
 					this.chuteTimer += Time.smoothDeltaTime;
-					if (this.chuteTimer > 0.25f + this.tutorialParachuteExtraDelay)
+					if (this.chuteTimer > chuteDelay + this.tutorialParachuteExtraDelay)
 					{
 						this.chuteTimerElapsed = true;
 					}
@@ -1016,7 +1016,7 @@ public partial class GamePlay : MonoBehaviour
 		}
 		// The tutorial shows once, on the jump that brings the score to 1, when upward speed has
 		// dropped to 70% of the jump speed of 7, which is 4.9.
-		if (currentScore == 1 && this.moveVelocity.y <= 7.0 * 0.7)
+		if (currentScore == 1 && this.moveVelocity.y <= jumpForce * 0.7)
 		{
 			this.ShowPopup(Popup.Chopper);
 			GlobalSettings.DisableParachuteTutorial();

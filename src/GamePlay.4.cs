@@ -92,7 +92,7 @@ public partial class GamePlay : MonoBehaviour {
 			mysteryUfoFrames.ShowNext();
 		}
 		
-		HelpUnity.SpeedX(mysteryUfoGroupTrigger, 1.5f, true);
+		HelpUnity.SpeedX(mysteryUfoGroupTrigger, mysteryUfoMoveSpeed, true);
 		
 		// The UFO is hidden only once its trigger has passed behind the player and the shown timer
 		// has also ticked; both must hold.
@@ -453,7 +453,7 @@ public partial class GamePlay : MonoBehaviour {
 		}
 		
 		// Closing always restores gravity to 22, whatever value it had before the chute opened.
-		gravityForce = 22f;
+		gravityForce = defaultGravityForce;
 	}
 	
 	
