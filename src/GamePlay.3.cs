@@ -82,7 +82,7 @@ public partial class GamePlay : MonoBehaviour
 					this.parkMode = false;
 					this.lastWasUpDownPlatform = false;
 				}
-				else if (UnityEngine.Random.Range(0, scoreNeededToSeeXeno) >= 5 && !this.shortBuildingMode)
+				else if (UnityEngine.Random.Range(0, 10) >= 5 && !this.shortBuildingMode)
 				{
 					if (this.parksInARowCounter < 2)
 					{
@@ -121,15 +121,15 @@ public partial class GamePlay : MonoBehaviour
 				}
 				else if (currentScore < 50)
 				{
-					this.groundSegmentsLength = UnityEngine.Random.Range(scoreNeededToSeeXeno, 13);
+					this.groundSegmentsLength = UnityEngine.Random.Range(10, 13);
 				}
 				else if (currentScore < 100)
 				{
-					this.groundSegmentsLength = UnityEngine.Random.Range(scoreNeededToSeeXeno, 15);
+					this.groundSegmentsLength = UnityEngine.Random.Range(10, 15);
 				}
 				else if (currentScore < 150)
 				{
-					this.groundSegmentsLength = UnityEngine.Random.Range(scoreNeededToSeeXeno, 22);
+					this.groundSegmentsLength = UnityEngine.Random.Range(10, 22);
 				}
 				else
 				{
@@ -202,9 +202,9 @@ public partial class GamePlay : MonoBehaviour
 	}
 	private float GetRandomPlatformYPos()
 	{
-		// The upper bound is exclusive, so the result runs from 0 up to (scoreNeededToSeeXeno - 1)
-		// / 10. For example, a value of 8 gives 0.0 to 0.7.
-		float y = (float)UnityEngine.Random.Range(0, scoreNeededToSeeXeno);
+		// The upper bound is exclusive, so the result runs from 0.0 up to 0.9, in steps of
+		// 0.1.
+		float y = (float)UnityEngine.Random.Range(0, 10);
 		return y / 10f;
 	}
 	public bool CheckForCopAttack()

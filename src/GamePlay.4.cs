@@ -762,7 +762,7 @@ public partial class GamePlay : MonoBehaviour {
 		
 		if(includeFly)
 		{
-				Vector3 flyPos = new Vector3(firePos.x, firePos.y + spearYOffset, firePos.z);
+				Vector3 flyPos = new Vector3(firePos.x, firePos.y + 1.2f, firePos.z);
 				AddFly(flyPos);
 		}
 	}
@@ -803,9 +803,9 @@ public partial class GamePlay : MonoBehaviour {
 		
 		if(lastWasUpDownPlatform)
 		{
-			// After an up-down platform, the fly's height offset comes from
-			// flyingChuteGravityForce rather than the fixed 1.7.
-			Vector3 flyPos = new Vector3(catPos.x, catPos.y + flyingChuteGravityForce, catPos.z);
+			// After an up-down platform, the fly's height offset is 2.5
+			// rather than the fixed 1.7.
+			Vector3 flyPos = new Vector3(catPos.x, catPos.y + 2.5f, catPos.z);
 			AddFly(flyPos);
 		}
 		else
@@ -917,7 +917,7 @@ public partial class GamePlay : MonoBehaviour {
 			addSteamPipeCount = 0;
 		}
 		
-		Vector3 flyPos = new Vector3(steamPos.x+1, steamPos.y + spearYOffset, steamPos.z);
+		Vector3 flyPos = new Vector3(steamPos.x+1, steamPos.y + 1.2f, steamPos.z);
 		AddFly(flyPos);
 	}
 }
