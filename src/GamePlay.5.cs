@@ -204,7 +204,7 @@ public partial class GamePlay : MonoBehaviour
 
     #region Platform management
 
-    private void AddRandomMovingPlatform(Vector3 cloudPos)
+    private void AddRandomMovingPlatform(Vector3 platformPos)
     {
         Platform.PlatformType platformType;
 
@@ -293,8 +293,8 @@ public partial class GamePlay : MonoBehaviour
                     {
                         // The chopper sits 1 above waterLevel and its fly 5 above, both at the
                         // chopper master's z.
-                        this.AddChopper(new Vector3(cloudPos.x, this.waterLevel + 1f, this.chopperMaster.transform.position.z));
-                        this.AddFly(new Vector3(cloudPos.x, this.waterLevel + 5f, this.chopperMaster.transform.position.z));
+                        this.AddChopper(new Vector3(platformPos.x, this.waterLevel + 1f, this.chopperMaster.transform.position.z));
+                        this.AddFly(new Vector3(platformPos.x, this.waterLevel + 5f, this.chopperMaster.transform.position.z));
                         this.lastWasUpDownPlatform = false;
                         // Clearing lastWasUpDownPlatform means the next call cannot pick a chopper
                         // again, so choppers never come twice in a row.
@@ -322,7 +322,7 @@ public partial class GamePlay : MonoBehaviour
             }
         }
 
-        this.AddMovingPlatform(cloudPos, platformType);
+        this.AddMovingPlatform(platformPos, platformType);
     }
 
     private void AddMovingPlatform(Vector3 platformPos, Platform.PlatformType platformType)
