@@ -585,17 +585,17 @@ public partial class GamePlay : MonoBehaviour
 		// The bounce keeps the current horizontal speed and falls back to 5 when standing still,
 		// so the frog always leaves the hazard. Croc-proof frogs get a low, slightly faster hop.
 		// Other frogs get the usual 12 upward.
-		float yVel = moveVelocity.x;
-		if(yVel==0f)
+		float xVel = moveVelocity.x;
+		if(xVel==0f)
 		{
-			yVel=5f;
+			xVel=5f;
 		}
 		if(attackType==AttackType.Croc&&thePlayerScript.IsCrocProof())
 		{
-			moveVelocity = new Vector3(yVel+1f, 5, moveVelocity.z);
+			moveVelocity = new Vector3(xVel+1f, 5, moveVelocity.z);
 		}
 		else{
-			moveVelocity = new Vector3(yVel, 12, moveVelocity.z);
+			moveVelocity = new Vector3(xVel, 12, moveVelocity.z);
 		}
 		jumpTriggeredByBoost = true;
 		bool prevLockedToMovingPlatform = false;
@@ -972,16 +972,16 @@ public partial class GamePlay : MonoBehaviour
 
 				boostBuffer[i].UpdateMovement(playerFrog);
 				if(boostBuffer[i].IsBoosting()){
-					float yVel = moveVelocity.x;
-					if(yVel==0f)
+					float xVel = moveVelocity.x;
+					if(xVel==0f)
 					{
-						yVel=5f;
+						xVel=5f;
 					}
 					if(playerFrog.position.x>boostBuffer[i].transform.position.x)
 					{
-						moveVelocity = new Vector3(yVel, 12f, moveVelocity.z);
+						moveVelocity = new Vector3(xVel, 12f, moveVelocity.z);
 					}else{
-						moveVelocity = new Vector3(yVel, 14f, moveVelocity.z);
+						moveVelocity = new Vector3(xVel, 14f, moveVelocity.z);
 					}
 					// The frog is snapped 1.3 above the boost before launch. Approaching from the
 					// left gives 14 upward instead of 12.
