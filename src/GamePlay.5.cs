@@ -339,7 +339,7 @@ public partial class GamePlay : MonoBehaviour
         Vector3 flyPos = new Vector3(platformPos.x, platformPos.y + 0.85f, platformPos.z);
         // Rafters come from their own ring pool, while platformBuffer is a separate ring of slots.
         // The two indexes wrap independently.
-        this.platformBuffer[this.addPlatformCount] = (Platform)this.GetRafterFromPool();
+        this.platformBuffer[this.addPlatformCount] = this.GetRafterFromPool();
         this.platformBuffer[this.addPlatformCount].transform.position = platformPos;
         ((Rafter)this.platformBuffer[this.addPlatformCount]).InitPlatform(platformType, currentScore);
         // Unlike other flies here, this one is given the platform's transform.
