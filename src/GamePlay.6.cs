@@ -202,8 +202,7 @@ public partial class GamePlay : MonoBehaviour
 			}
 		}
 
-		float partyScrollPos = newBackgroundScrollPos;
-		partyAnimator.UpdatePositionAndAnimation(partyScrollPos);
+		partyAnimator.UpdatePositionAndAnimation(newBackgroundScrollPos);
 	}
 	
 	private void ScrollPlane(Transform currentPlane, float newScrollPos, int panelNum, int layerNum)
