@@ -169,7 +169,7 @@ public partial class GamePlay : MonoBehaviour
 	    }
 	    else
 	    { 
-		    gravityForce = 22f; 
+		    gravityForce = defaultGravityForce; 
 
             // A non-shark death throws the frog up under heavier gravity and moves it to the dead
             // z depth. That depth is the underwater one if the frog was in the lake.
@@ -190,7 +190,7 @@ public partial class GamePlay : MonoBehaviour
 		// Scrolling is skipped only when they match.
 		if(playerDistanceMovedX!=lastPlayerPosX)
 		{
-			for(int i=0; i<2; i++)
+			for(int i=0; i<backplanesTotal; i++)
 			{
 				ScrollPlane(currentBackground[i], newBackgroundScrollPos, i, 0);
 
@@ -211,7 +211,7 @@ public partial class GamePlay : MonoBehaviour
 
 		// Background panels are 27.8 wide. Once one has moved half a width past the left edge, it
 		// jumps forward a full width. Its stored start moves too, so later frames stay consistent.
-		if(backplaneX <= -13.9f)
+		if(backplaneX <= -backplaneWidth)
 		{
 			float widthDiff = 27.8f;
 			backplaneX += widthDiff;
