@@ -475,9 +475,9 @@ public class PlayerScript : MonoBehaviour
         // The catch sound starts at index 0 and the death sound at index 0, while the flap sound
         // starts with no index and stays silent until SetSoundNumber picks one. Only the death
         // sound may play after the player has died.
-        this.soundEffects.Add(PlayerScript.PlayerAnimation.FRAME_CATCH_FLY, new SoundEffectType(0, false, catchFlySounds));
-        this.soundEffects.Add(PlayerScript.PlayerAnimation.FRAME_FLAP, new SoundEffectType(null, false, flapSounds, flapSoundsData));
-        this.soundEffects.Add(PlayerScript.PlayerAnimation.FRAME_DEAD, new SoundEffectType(0, true, deathSounds));
+        this.soundEffects.Add(PlayerAnimation.FRAME_CATCH_FLY, new SoundEffectType(0, false, catchFlySounds));
+        this.soundEffects.Add(PlayerAnimation.FRAME_FLAP, new SoundEffectType(null, false, flapSounds, flapSoundsData));
+        this.soundEffects.Add(PlayerAnimation.FRAME_DEAD, new SoundEffectType(0, true, deathSounds));
 
         // set frames
         this.SetFrames(false);
