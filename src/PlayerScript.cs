@@ -168,10 +168,10 @@ public class PlayerScript : MonoBehaviour
 
         public void TryPlay()
         {
-            // Despite its name, this flag is true when the sound is allowed to play; it turns
+            // This flag is true when the sound is allowed to play; it turns
             // false only while a repeat delay is set and less than that delay has passed since the
             // last play.
-            var repeating = true;
+            var canPlay = true;
 
             if (this.timeOfLastPlay.HasValue && hasRepeatDelay)
             {
@@ -180,10 +180,10 @@ public class PlayerScript : MonoBehaviour
                 var timeSinceLastPlay = (DateTime.UtcNow - this.timeOfLastPlay);
 
                 if (timeSinceLastPlay.Value.TotalMilliseconds < repeatDelay)
-                    repeating = false;
+                    canPlay = false;
             }
 
-            if (repeating)
+            if (canPlay)
                 Play();
         }
 
@@ -523,8 +523,8 @@ public class PlayerScript : MonoBehaviour
                 this.catchFlyTimer = 0;
                 // At the end of a catch the frame depends on whether the player is still in the
                 // air, not on the frame shown before the catch.
-                var flyFrame = this.isAirbourne ? PlayerAnimation.FRAME_JUMP : PlayerAnimation.FRAME_NORMAL;
-                this.SetFrame(flyFrame, true);
+                var nextFrame = this.isAirbourne ? PlayerAnimation.FRAME_JUMP : PlayerAnimation.FRAME_NORMAL;
+                this.SetFrame(nextFrame, true);
             }
         }
 
@@ -541,8 +541,8 @@ public class PlayerScript : MonoBehaviour
                 // the catch timer decides the next frame.
                 if (this.isNotCatching)
                 {
-                    var flyFrame = this.isAirbourne ? PlayerAnimation.FRAME_PARACHUTE : PlayerAnimation.FRAME_NORMAL;
-                    this.SetFrame(flyFrame, true);
+                    var nextFrame = this.isAirbourne ? PlayerAnimation.FRAME_PARACHUTE : PlayerAnimation.FRAME_NORMAL;
+                    this.SetFrame(nextFrame, true);
                 }
             }
         }
