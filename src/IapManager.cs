@@ -14,12 +14,12 @@ public class IapManager : MonoBehaviour {
 	public enum AndroidStore { Amazon, GooglePlay }
 	public const AndroidStore SelectedAndroidStore = AndroidStore.GooglePlay;
 
-	public static string SelectedAndroidStoreAsString = IapManager.AndroidStore.GooglePlay.ToString();
+	public static string SelectedAndroidStoreAsString = AndroidStore.GooglePlay.ToString();
 
 	public static bool IsUsingAmazonStore { get { return SelectedAndroidStore == AndroidStore.Amazon; } }
 	public static bool IsUsingGooglePlayStore { get { return SelectedAndroidStore == AndroidStore.GooglePlay; } }
 
-	public static bool IsRestoringIapsNow       { get { return state == IapManager.State.Restoring; } }
+	public static bool IsRestoringIapsNow       { get { return state == State.Restoring; } }
 	public static bool IsNotRestoringIapsNow    { get { return !IsRestoringIapsNow; } }
 
 	public  enum IapPackDescription { Micro, Mini, Big, Mega, Ultra};
@@ -592,21 +592,21 @@ public class IapManager : MonoBehaviour {
 			}
 
 		}
-		IapManager.ProductInfo[] productInfoList = null;
+		ProductInfo[] productInfoList = null;
 		if (haveProductQueries) {
-			productInfoList = new IapManager.ProductInfo[productQueries.Count];
+			productInfoList = new ProductInfo[productQueries.Count];
 
 			for (int iList = 0; iList < productQueries.Count; iList++) {
 				string productIdLowerCase = productQueries[iList].productId.ToLowerInvariant();
 				string price = productQueries[iList].price;
 				float priceAmountMicros = productQueries[iList].priceAmountMicros;
-				productInfoList[iList] = new IapManager.ProductInfo(productIdLowerCase, price, priceAmountMicros);
+				productInfoList[iList] = new ProductInfo(productIdLowerCase, price, priceAmountMicros);
 			}
 			StoreRefreshedPrices(productInfoList);
 		}
 
     }
-	private static void StoreRefreshedPrices(IapManager.ProductInfo[] productInfoList) {
+	private static void StoreRefreshedPrices(ProductInfo[] productInfoList) {
 		int numberOfPricesStored = 0;
 
 		foreach (ProductInfo productInfo in productInfoList) {
@@ -1042,12 +1042,12 @@ public class IapManager : MonoBehaviour {
 
 	public static bool IsReady() {
 		switch (state) {
-			case IapManager.State.Waiting:  return true;
-			case IapManager.State.Restored: return true;
-			case IapManager.State.Successful: return true;
-			case IapManager.State.Failed: return true;
-			case IapManager.State.Cancelled: return true;
-			case IapManager.State.Skipped: return true;
+			case State.Waiting:  return true;
+			case State.Restored: return true;
+			case State.Successful: return true;
+			case State.Failed: return true;
+			case State.Cancelled: return true;
+			case State.Skipped: return true;
 
 			default: return RequestHasTimedOut();
 		}
