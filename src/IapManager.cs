@@ -613,8 +613,7 @@ public class IapManager : MonoBehaviour {
 			foreach (IapType keyIapType in AllInAppPurchases.Keys) {
 				for (int iInAppPurchase = 0; iInAppPurchase < AllInAppPurchases[keyIapType].Length; iInAppPurchase++) {
 					if (productInfo.productIdentifier.Equals(AllInAppPurchases[keyIapType][iInAppPurchase].GetProductIdentifier())) {
-						string formattedPrice = productInfo.formattedPrice;
-						AllInAppPurchases[keyIapType][iInAppPurchase].SetPrice(formattedPrice, productInfo.numericPrice);
+						AllInAppPurchases[keyIapType][iInAppPurchase].SetPrice(productInfo.formattedPrice, productInfo.numericPrice);
                         numberOfPricesStored++;
 					}
 				}
