@@ -247,19 +247,19 @@ public class ShopScript : MonoBehaviour
 			Helpers.RegisterAppEventWithParameters(eventIdentifier, paramIdentifier, param1, extraEventParamsWithValues);
 		}
 		else {
-			string purrencyTerm;
+			string currencyTerm;
 
 			if (GlobalSettings.frogAttrs[frogButtonID].isGemPrice) {
 				SetMenuMode(MenuMode.ADD_GEMS);
-				purrencyTerm = "gems";
+				currencyTerm = "gems";
 			}
 			else {
 				SetMenuMode(MenuMode.ADD_FLIES);
-				purrencyTerm = "flies";
+				currencyTerm = "flies";
 			}
 
-			string alertTitle = HelpString.Concat("NOT ENOUGH ", purrencyTerm.ToUpper(), "!");
-			string alertMesg = HelpString.Concat("You do not have enough ", purrencyTerm, " to unlock this item!");
+			string alertTitle = HelpString.Concat("NOT ENOUGH ", currencyTerm.ToUpper(), "!");
+			string alertMesg = HelpString.Concat("You do not have enough ", currencyTerm, " to unlock this item!");
 			EtceteraAndroid.showAlert(alertTitle, alertMesg, hideLoadingScreenButtonText);
 			
 			popupIsWaiting = true;
