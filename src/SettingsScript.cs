@@ -229,7 +229,7 @@ public class SettingsScript : MonoBehaviour
 			else {
 				// Home and Leaderboard get the timed press release; the restore button keeps its
 				// pressed overlay until HideLoadingScreen runs.
-				bool buttonDebounceMachine = true;
+				bool releaseOnTimer = true;
 				if(buttonPressed == buttonHome) {
 					PressHome();
 				}
@@ -238,13 +238,13 @@ public class SettingsScript : MonoBehaviour
 				}
 				else if(buttonPressed == buttonRestoreIaps) {
 					TryRestoreIaps();
-					buttonDebounceMachine = false;
+					releaseOnTimer = false;
 				}
 				else {
 					// this lets me forget to wire buttons and still gives me a warning on play
 					Debug.LogError(HelpProof.ErrorButton(buttonPressed));
 				}
-				if(buttonDebounceMachine) {
+				if(releaseOnTimer) {
 					buttonPressedTimer.Reset();
 					buttonWasPressed = true;
 					// The Contains check keeps a button from being pushed twice when it is tapped
