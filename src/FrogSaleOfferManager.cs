@@ -283,7 +283,7 @@ public class FrogSaleOfferManager : MonoBehaviour
                         }
 
                         // Cycle through the sale frogs checking them in an order until we get one that is unowned
-                        bool wentAllTheWayAround = false;
+                        bool foundUnownedSaleFrog = false;
                         // Tries each sale frog at most once, starting from the candidate picked
                         // above. The flag is set only when an unowned frog is found.
                         for (int r = 0; r < numberOfSaleFrogs; r++)
@@ -299,13 +299,13 @@ public class FrogSaleOfferManager : MonoBehaviour
                             else
                             {
                                 // Got an unowned sale frog, time to make the offer
-                                wentAllTheWayAround = true;
+                                foundUnownedSaleFrog = true;
                                 break;
                             }
                         }
 
                         // If no unowned sale frog was found, stop offering to sell frogs, as they must all now be owned
-                        if (wentAllTheWayAround)
+                        if (foundUnownedSaleFrog)
                         {
                             // At least one sale frog is unowned, offer it to the player in the popup
                             if (IapManager.IapIsVerified(IapManager.IapType.Character, (int)frogToOfferIndex))
@@ -566,9 +566,9 @@ public class FrogSaleOfferManager : MonoBehaviour
                 savingNumeric -= (savingNumeric % 5);
 
                 // Set savingString as the numeric percentage string only if it is above the hide threshold
-                bool hideSaving = saleEveryGameDebugMode == true || savingNumeric > hideSavingPercentsBelow;
+                bool showSaving = saleEveryGameDebugMode == true || savingNumeric > hideSavingPercentsBelow;
                 string savingString = null;
-                if (hideSaving)
+                if (showSaving)
                 {
                     savingString = savingNumeric.ToString() + savingPercentStringEnd;
                 }
