@@ -203,12 +203,12 @@ public class Cat : MonoBehaviour
 	{
 		attacking = isAttacking;
 
-		// Despite its name this takes the lower y of the two, not an average.
-		float yAverage = Mathf.Min (transform.position.y, victimPosition.y);
+		// This takes the lower y of the two, not an average.
+		float lowerY = Mathf.Min (transform.position.y, victimPosition.y);
 
 		// Moves the cat to halfway between itself and the victim on x. A cat at x 10 and a victim
 		// at 14 ends up at 12.
-		transform.position = new Vector3 ((victimPosition.x + transform.position.x) / 2.0f, yAverage, transform.position.z);
+		transform.position = new Vector3 ((victimPosition.x + transform.position.x) / 2.0f, lowerY, transform.position.z);
 
 		catFrameDelay = catFrameAttackingDelay;
 		// Setting the timer to the delay makes the very next Update redraw with the attacking
@@ -242,8 +242,8 @@ public class Cat : MonoBehaviour
 			transform.position = new Vector3 (transform.position.x + moveVector.x * Time.smoothDeltaTime, 
 			                                        transform.position.y + moveVector.y * Time.smoothDeltaTime, transform.position.z);
 
-			float startY = catStartPos.x;
-			float currentY = transform.position.x;
+			float startX = catStartPos.x;
+			float currentX = transform.position.x;
 
 			bool moveDown = false;
 		}
