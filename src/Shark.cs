@@ -60,9 +60,9 @@ public class Shark : MonoBehaviour {
 		currentSharkSpeed = sharkSpeedSlow;
 		jumpDistance = normalAttackJumpDistance;
 		
-		int lilypadNumber = GlobalSettings.GetCurrentFrog();
+		int frogNumber = GlobalSettings.GetCurrentFrog();
 		// The legs texture is loaded by frog number, e.g. frog 2 loads "LEGS_2" from Resources.
-		sharkLegs.renderer.material.mainTexture = (Texture2D)Resources.Load("LEGS_" + lilypadNumber, typeof(Texture2D));
+		sharkLegs.renderer.material.mainTexture = (Texture2D)Resources.Load("LEGS_" + frogNumber, typeof(Texture2D));
 	}
 	
 	
