@@ -55,19 +55,18 @@ public class Chopper : MonoBehaviour
 		collisionCount = 0;
 	}
 
-	public void InitChopper(Vector3 startPos, int cloudCount)
+	public void InitChopper(Vector3 startPos, int currentScore)
 	{
 		ResetChopper();
 
 		chopperStartPos = startPos;
 
-		// The bands are compared against score thresholds, even though the argument is a cloud
-		// count.
-		if (cloudCount > GlobalSettings.hardDifficultyScore) {
+		// The bands are compared against score thresholds.
+		if (currentScore > GlobalSettings.hardDifficultyScore) {
 			moveUpRadius = hardMoveUpRadius;
 			moveDownRadius = hardMoveDownRadius;
 			chopperVelocity = 3.5f;
-		} else if (cloudCount > GlobalSettings.mediumDifficultyScore) {
+		} else if (currentScore > GlobalSettings.mediumDifficultyScore) {
 			moveUpRadius = mediumMoveUpRadius;
 			moveDownRadius = mediumMoveDownRadius;
 			chopperVelocity = 3.0f;

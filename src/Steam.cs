@@ -30,12 +30,12 @@ public class Steam : MonoBehaviour {
 	/// The speed depends on the score: 5 up to medium, 7 above medium, 8 above hard; the radius is
 	/// always the easy 7.
 	/// </summary>
-	public void InitSteam(Vector3 startPos, int cloudCount, SteamPipe thePipe){
+	public void InitSteam(Vector3 startPos, int currentScore, SteamPipe thePipe){
 		steamPipe = thePipe;
 		steamStartPos = startPos;
-		if(cloudCount > GlobalSettings.hardDifficultyScore){
+		if(currentScore > GlobalSettings.hardDifficultyScore){
 			steamVelocityUp = steamVelocityUpHard;
-		}else if(cloudCount > GlobalSettings.mediumDifficultyScore){
+		}else if(currentScore > GlobalSettings.mediumDifficultyScore){
 			steamVelocityUp = steamVelocityUpMedium;
 		}else{
 			steamVelocityUp = steamVelocityUpEasy;
