@@ -115,8 +115,7 @@ public class BackgroundAnimator : MonoBehaviour
         case CraneState.StartMoving:
           craneMoveTimer.SetLength(craneMoveTimeRange.random);
 
-          float percent = HelpMath.RandomFloat();
-          craneRafterPercents[1] = percent;
+          craneRafterPercents[1] = HelpMath.RandomFloat();
 
           craneState = CraneState.Moving;
           break;
