@@ -140,10 +140,10 @@ public static class Helpers
 	/// </summary>
 	public static void RegisterAppEventWithParameters(string eventName, string parameterName, string parameterValue, Dictionary<string, string> parameters)
 	{
-		string text = "EVENT " + eventName + " " + parameterName + "=" + parameterValue;
+		string message = "EVENT " + eventName + " " + parameterName + "=" + parameterValue;
 		foreach (KeyValuePair<string, string> parameter in parameters)
-			text += " " + parameter.Key + "=" + parameter.Value;
-		Debug.Log(text);
+			message += " " + parameter.Key + "=" + parameter.Value;
+		Debug.Log(message);
 	}
 
 	/// <summary>
