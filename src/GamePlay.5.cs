@@ -29,8 +29,8 @@ public partial class GamePlay : MonoBehaviour
             addSpiderCount = 0;
         }
 
-        // The fly is shifted along x by spearYOffset, at the spider's height.
-        Vector3 flyPos = new Vector3(spiderPos.x + spearYOffset, spiderPos.y, spiderPos.z);
+        // The fly is shifted along x by 1.2, at the spider's height.
+        Vector3 flyPos = new Vector3(spiderPos.x + 1.2f, spiderPos.y, spiderPos.z);
         this.AddFly(flyPos);
     }
 
@@ -57,7 +57,7 @@ public partial class GamePlay : MonoBehaviour
             addSquidCount = 0;
         }
 
-        Vector3 flyPos = new Vector3(squidPos.x + spearYOffset, squidPos.y, squidPos.z);
+        Vector3 flyPos = new Vector3(squidPos.x + 1.2f, squidPos.y, squidPos.z);
         this.AddFly(flyPos);
     }
 
@@ -353,7 +353,7 @@ public partial class GamePlay : MonoBehaviour
         }
         else if (platformType == Platform.PlatformType.PLATFORM_UP_DOWN)
         {
-            this.AddNextLetter(new Vector3(platformPos.x + spearYOffset, platformPos.y + 4f, platformPos.z), LetterDifficulty.LETTER_EASY);
+            this.AddNextLetter(new Vector3(platformPos.x + 1.2f, platformPos.y + 4f, platformPos.z), LetterDifficulty.LETTER_EASY);
         }
 
         this.addPlatformCount++;
@@ -616,10 +616,10 @@ public partial class GamePlay : MonoBehaviour
             this.platformBuffer[this.addPlatformCount].transform.position = new Vector3(groundPos.x, groundPos.y, this.parkGroundSliceMaster.transform.position.z);
             Vector3 spawnPos = new Vector3(groundPos.x + 0.9f, groundPos.y + 1.1f, groundPos.z - 0.6f);
             // Fallback chain: first a hard letter near the entrance, then a medium letter further
-            // in at height flyingChuteGravityForce. If neither is placed, a fly is added instead.
+            // in at height 2.5. If neither is placed, a fly is added instead.
             if (!this.AddNextLetter(spawnPos, LetterDifficulty.LETTER_HARD))
             {
-                if (!this.AddNextLetter(new Vector3(groundPos.x + 3.75f, groundPos.y + flyingChuteGravityForce, groundPos.z - 0.1f), LetterDifficulty.LETTER_MEDIUM))
+                if (!this.AddNextLetter(new Vector3(groundPos.x + 3.75f, groundPos.y + 2.5f, groundPos.z - 0.1f), LetterDifficulty.LETTER_MEDIUM))
                 {
                     this.AddFly(new Vector3(groundPos.x + 1.5f, groundPos.y + 4f, groundPos.z - 0.1f));
                 }
@@ -630,9 +630,8 @@ public partial class GamePlay : MonoBehaviour
         {
             this.platformBuffer[this.addPlatformCount] = GetParkGroundFromPool();
             this.platformBuffer[this.addPlatformCount].transform.position = new Vector3(groundPos.x, groundPos.y, this.parkGroundSliceMaster.transform.position.z);
-            // With scoreNeededToSeeXeno at 10, rolls 5–9 pass, a 1 in 2 chance. At 5 or less this
-            // fire never appears.
-            if (this.addedDoubleBoostBefore && Random.Range(0, scoreNeededToSeeXeno) >= 5)
+            // Rolls 5–9 pass, a 1 in 2 chance.
+            if (this.addedDoubleBoostBefore && Random.Range(0, 10) >= 5)
             {
                 this.AddFire(new Vector3(groundPos.x + 1f, groundPos.y + parkFireYOffset, this.fireMaster.transform.position.z), true);
             }
@@ -651,7 +650,7 @@ public partial class GamePlay : MonoBehaviour
             this.addingGroundSection = false;
             // This boost sets lastWasParkBoost, which makes the next moving platform a falling one
             // while the score is below 50.
-            this.AddBoost(new Vector3(groundPos.x - squidYOffset, groundPos.y + boostYOffset, this.boostMaster.transform.position.z));
+            this.AddBoost(new Vector3(groundPos.x - 0.8f, groundPos.y + boostYOffset, this.boostMaster.transform.position.z));
             this.parkMode = false;
             this.lastWasParkBoost = true;
             this.addedParkOnceBefore = true;
@@ -678,9 +677,8 @@ public partial class GamePlay : MonoBehaviour
                 if (currentScore > GlobalSettings.mediumDifficultyScore)
                 {
                     // Above medium score, segment 2 rolls 0–3 for a snake, 4–7 for a spider and
-                    // anything higher for fire. With scoreNeededToSeeXeno at 8 or less, fire never
-                    // appears here.
-                    int rng = Random.Range(0, scoreNeededToSeeXeno);
+                    // anything higher for fire.
+                    int rng = Random.Range(0, 10);
                     if (rng <= 3)
                     {
                         this.AddSnake(new Vector3(groundPos.x, groundPos.y + snakeYOffset, this.snakeMaster.transform.position.z));
@@ -704,13 +702,13 @@ public partial class GamePlay : MonoBehaviour
             }
             else
             {
-                // Rolls run 0–13 below medium score, 0–11 at medium, and 0 to scoreNeededToSeeXeno
-                // - 1 above hard. 3–6 gives a spider, 7 fire, 8 and up a blank segment. Below
-                // medium that is 4 in 14 spider and 1 in 14 fire.
+                // Rolls run 0–13 below medium score, 0–11 at medium, and 0–9 above hard. 3–6 gives a
+                // spider, 7 fire, 8 and up a blank segment. Below medium that is 4 in 14 spider and
+                // 1 in 14 fire.
                 int randNum = 0;
                 if (currentScore > GlobalSettings.hardDifficultyScore)
                 {
-                    randNum = Random.Range(0, scoreNeededToSeeXeno);
+                    randNum = Random.Range(0, 10);
                 }
                 else if (currentScore > GlobalSettings.mediumDifficultyScore)
                 {
@@ -803,7 +801,7 @@ public partial class GamePlay : MonoBehaviour
                 int randNum = 0;
                 if (currentScore > GlobalSettings.hardDifficultyScore)
                 {
-                    randNum = Random.Range(0, scoreNeededToSeeXeno);
+                    randNum = Random.Range(0, 10);
                 }
                 else if (currentScore > GlobalSettings.mediumDifficultyScore)
                 {
@@ -888,7 +886,7 @@ public partial class GamePlay : MonoBehaviour
             }
             else
             {
-                int rng = Random.Range(0, scoreNeededToSeeXeno);
+                int rng = Random.Range(0, 10);
                 // A blank segment is always followed by steam, so two middle segments in a row are
                 // never blank. Rolls below 6 add steam. 6 and up add steam only when the section
                 // has 5 segments, and leave it blank otherwise.
@@ -985,7 +983,7 @@ public partial class GamePlay : MonoBehaviour
             }
             else
             {
-                int rng = Random.Range(0, scoreNeededToSeeXeno);
+                int rng = Random.Range(0, 10);
                 // Same steam rule as short buildings: a blank segment is always followed by steam.
                 if (rng < 4 || lastLandWasBlank)
                 {
