@@ -96,7 +96,7 @@ public class Boost : MonoBehaviour
 		finishedBoost = true;
 	}
 
-	public void UpdateMovement(Transform theSkater)
+	public void UpdateMovement(Transform thePlayer)
 	{
 	}
 

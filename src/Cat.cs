@@ -216,15 +216,15 @@ public class Cat : MonoBehaviour
 		catFrameTimer = catFrameDelay;
 	}
 
-	public void UpdateMovement(Transform theSkater)
+	public void UpdateMovement(Transform thePlayer)
 	{
 		if (attacking) return;
 
 		// Chasing starts only when the cat is behind the player by more than the activation
 		// distance but by no more than 20 units beyond that. With a distance of 1.3 and the player
 		// at x 30, the cat's x must be between 8.7 and 28.7.
-		if (transform.position.x < (theSkater.position.x - catActivationDistance)) {
-			if (transform.position.x > (theSkater.position.x - catActivationDistance - 20.0f) && !startedChasing) {
+		if (transform.position.x < (thePlayer.position.x - catActivationDistance)) {
+			if (transform.position.x > (thePlayer.position.x - catActivationDistance - 20.0f) && !startedChasing) {
 				startedChasing = true;
 				// The velocities are negative, so negating one gives a positive x speed and the
 				// cat runs right, towards the player.

@@ -146,7 +146,7 @@ public class Chopper : MonoBehaviour
 		chopperSoundDisabled = false;
 	}
 
-	public void UpdateMovement(Transform theSkater)
+	public void UpdateMovement(Transform thePlayer)
 	{
 		transform.position = new Vector3 (transform.position.x + moveVector.x * Time.smoothDeltaTime, 
 		                                  transform.position.y + moveVector.y * Time.smoothDeltaTime, transform.position.z);

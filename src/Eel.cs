@@ -8,7 +8,7 @@ public class Eel : MonoBehaviour
 {
 	public void InitEel(Vector3 startPos, int currentScore) {}
 
-	public void UpdateMovement(Transform theSkater) {}
+	public void UpdateMovement(Transform thePlayer) {}
 
 	public bool IsVisible()
 	{

@@ -73,7 +73,7 @@ public class Steam : MonoBehaviour {
 		steamSoundDisabled = false;
 	}
 	
-	public void UpdateMovement(Transform theSkater){
+	public void UpdateMovement(Transform thePlayer){
 		// A secret-entrance pipe keeps its steam still.
 		if(steamPipe != null && steamPipe.IsSecretEntrancePipe()){return;}
 		transform.position = new Vector3(transform.position.x + (moveVector.x * Time.smoothDeltaTime), 
