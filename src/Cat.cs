@@ -203,7 +203,7 @@ public class Cat : MonoBehaviour
 	{
 		attacking = isAttacking;
 
-		// This takes the lower y of the two, not an average.
+		// This takes the lower y of the two.
 		float lowerY = Mathf.Min (transform.position.y, victimPosition.y);
 
 		// Moves the cat to halfway between itself and the victim on x. A cat at x 10 and a victim
