@@ -52,7 +52,7 @@ public class Cat : MonoBehaviour
 
 	bool eelGrounded = false;
 
-	bool scorpionSoundDisabled = true;
+	bool catSoundDisabled = true;
 
 	public void ResetCat()
 	{
@@ -191,12 +191,12 @@ public class Cat : MonoBehaviour
 
 	public void DisableCatSounds()
 	{
-		scorpionSoundDisabled = true;
+		catSoundDisabled = true;
 	}
 
 	public void EnableCatSounds()
 	{
-		scorpionSoundDisabled = false;
+		catSoundDisabled = false;
 	}
 
 	public void SetAttacking(bool isAttacking, Vector3 victimPosition)

@@ -1,4 +1,4 @@
-// The game's own namespaces that GamePlay.6.cs imports; nothing it uses lives in them.
+// The game's own namespaces that GamePlay.Collisions.cs imports; nothing it uses lives in them.
 namespace Assets.Scripts.Frogger { }
 namespace Assets.Scripts.Frogger.Admin { }
 namespace Assets.Scripts.Frogger.Frogger_SDK { }

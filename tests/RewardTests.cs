@@ -28,7 +28,7 @@ public class RewardTests
 	}
 
 	/// <summary>
-	/// The layout puts letters out from score 10 on (GamePlay.5.cs:64-117); here the pooled letters come, one after
+	/// The layout puts letters out from score 10 on (GamePlay.CheckAddRandomLetter); here the pooled letters come, one after
 	/// another, where the frog sits, each carrying the letter the word needs next.
 	/// </summary>
 	static void CatchLetters(Session run, int from, int count)
@@ -77,7 +77,7 @@ public class RewardTests
 		Session run = Run();
 		run.Do("tap popupButtonOk");
 		Assert.True(run.Find("mysterySkinnyTrigger").transform.position.x < -500);
-		// The end of a park places it one time in ten (GamePlay.5.cs:643-646): here ahead of the frog.
+		// The end of a park places it one time in ten (GamePlay.AddParkGround): here ahead of the frog.
 		run.Find("mysterySkinnyTrigger").transform.position = new Vector3(6, 1, 0);
 		run.Do("tap mysterySkinnyTrigger");
 		Assert.Contains("popupTextLarge: SKINNY\npopupTextMystery: YOU FOUND SKINNY!\n", run.Show());
@@ -92,7 +92,7 @@ public class RewardTests
 	{
 		Session run = Run();
 		run.Do("tap popupButtonOk");
-		// A building places the UFO (GamePlay.5.cs:942-948); it stays in the sky after the first tap.
+		// A building places the UFO (GamePlay.AddBuilding); it stays in the sky after the first tap.
 		run.Find("mysteryUfoGroupTrigger").transform.position = new Vector3(6, 2, 0);
 		run.Do("tap mysteryUfoGroupTrigger");
 		Assert.Contains("popupTextMystery: YOU FOUND XENO!\n", run.Show());
@@ -109,7 +109,7 @@ public class RewardTests
 		run.Do("tap popupButtonOk");
 		Transform frog = run.Find("playerFrog").transform;
 		run.Run("tap\nwait 0.5");
-		// Secret pipes come from score 20, one pipe in ten (GamePlay.4.cs:866-894): here one under the falling frog.
+		// Secret pipes come from score 20, one pipe in ten (GamePlay.GetIsAddingSecretPipe): here one under the falling frog.
 		run.Find("steamPipeMaster(Clone)").GetComponent<SteamPipe>().InitSteamPipe(frog.position + new Vector3(0.3f, -1, 0), 0, true);
 		run.Do("wait 1.5");
 		Assert.True(frog.position.y > 20);
