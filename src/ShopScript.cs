@@ -7,7 +7,7 @@ public class ShopScript : MonoBehaviour
 	private const bool showPurchaseFailedPopup = false;
 	private const float menuPosShop = 0.40698f;
 	private const float menuPosAdd = -27.40698f;
-	private const float rapeAppRewardDelay = 0.75f;
+	private const float rateAppRewardDelay = 0.75f;
 
 	private const string rateButtonTextConfirm = "Rate it now";
 	private const string rateButtonTextCancel = "No thanks";
@@ -830,7 +830,7 @@ public class ShopScript : MonoBehaviour
 		if(buttonText.Equals(rateButtonTextConfirm)) { // ConfirmPackRating
 			GlobalSettings.SetHasRatedGame();
 			GlobalSettings.AddFlies(1000);
-			rateAppRewardCountdown = rapeAppRewardDelay;
+			rateAppRewardCountdown = rateAppRewardDelay;
 			rateAppRewardCountdownActive = true;
 
 			string ratingUrl = GlobalSettings.shareMessageLink;
