@@ -3,7 +3,7 @@ using UnityEngine.StandIn;
 using Xunit;
 
 /// <summary>
-/// The support classes' rules that the jobs rest on: the button hit test, sequence's frame order,
+/// The support classes' rules that the scenes rest on: the button hit test, sequence's frame order,
 /// ticker's repeat, RandomInt's inclusive bound.
 /// </summary>
 public class SupportTests
